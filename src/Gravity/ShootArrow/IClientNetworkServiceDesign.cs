@@ -1,0 +1,53 @@
+using Lidgren.Network;
+
+namespace Gravity.ShootArrow
+{
+    /// <summary>
+    /// Declares the same members as IClientNetworkService; keep the two lists matching.
+    /// </summary>
+    public interface IClientNetworkServiceDesign
+    {
+        void ReplyCreateAccount(AccountResult result);
+
+        void ReplyLogin(LoginResult result, LoginReplyMessage reply);
+
+        void ReplyLogout(LoginResult result);
+
+        void ReplyReconnect(LoginResult result);
+
+        void ReplyGetServerVersion(int versionCode);
+
+        void ReplySetUsername(AccountResult result);
+
+        void ReplySetUserIcon(AccountResult result);
+
+        void ReplySetPlayerLevel(GameStateResult result);
+
+        void ReplySetDeviceToken(AccountResult result);
+
+        void ReplySetPlatformInfo(AccountResult result);
+
+        /// <summary>
+        /// Buffers arrive unparsed, so read fields in the order they were written.
+        /// </summary>
+        void PushAccountData(NetBuffer buffer);
+
+        void PushGameStateData(NetBuffer buffer);
+
+        void PushMailboxData(NetBuffer buffer);
+
+        void PushSocialData(NetBuffer buffer);
+
+        void PushSystemEvent(SystemEventMessage msg);
+
+        void ReplyReadMail(MailResult result, int mailID);
+
+        void ReplySendServiceMail(ServiceMailResult result);
+
+        void ReplyDownloadCloudDocument(CloudStorageResult result, CloudDocumentPackage package);
+
+        void ReplyUploadCloudDocument(CloudStorageResult result);
+
+        void ReplySyncCloudDocument(CloudStorageResult result);
+    }
+}

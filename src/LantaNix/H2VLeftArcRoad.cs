@@ -1,0 +1,16 @@
+using DG.Tweening;
+using Gravity.ShootArrow;
+
+namespace LantaNix
+{
+    public class H2VLeftArcRoad : GroundItem
+    {
+        /// <summary>
+        /// Only the base placement applies, with no rotation or path change.
+        /// </summary>
+        public override void Build(GroundItem pre)
+        {
+            base.Build(pre);
+        }
+    }
+}
