@@ -17,6 +17,10 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public bool CompareTag(string tag) { return go.CompareTag(tag); }
+
+        // Per-frame engine work of built-in components: Tick after the coroutines, Render after the destroys.
+        internal virtual void Tick(float dt) { }
+        internal virtual void Render() { }
     }
 
     public class Behaviour : Component

@@ -1,7 +1,8 @@
 // Stands in for the Unity engine: the player loop, run by the host and the tests.
 //   Engine.Step(deltaTime): one frame: advances Time, runs Start (for new components),
-//     FixedUpdate, physics and its messages, Update, coroutines, raises TweenStep with the scaled
-//     delta, runs LateUpdate, then the pending Destroys and a pending scene load.
+//     FixedUpdate, physics and its messages, Update, coroutines, animators and audio, raises
+//     TweenStep with the scaled delta, runs LateUpdate, the pending Destroys, rendering (trails,
+//     UI meshes, cameras with OnRenderImage), then a pending scene load.
 //   Engine.Reset(): destroys every object, clears Time, Input, the scene registry and the other
 //     engine state, then raises Resetting so other stand-ins clear theirs.
 // Unity messages are found by name on the component's class and its bases, private ones included.
@@ -11,6 +12,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+
+// The tests may read the stand-in's internal state (what was drawn, velocities, ...).
+[assembly: InternalsVisibleTo("Game.Tests")]
 
 namespace UnityEngine
 {
@@ -37,6 +42,7 @@ namespace UnityEngine
                 RunStarts();
                 ForEachBehaviour("Update");
                 foreach (var mb in LiveBehaviours()) if (mb.coroutines.Count > 0 && mb.go.activeInHierarchy) mb.RunCoroutines();
+                foreach (var c in LiveComponents()) c.Tick(Time.deltaTime);
                 TweenStep?.Invoke(Time.deltaTime);
                 ForEachBehaviour("LateUpdate");
                 while (pendingDestroy.Count > 0)
@@ -45,6 +51,7 @@ namespace UnityEngine
                     pendingDestroy.RemoveAt(0);
                     DestroyNow(o);
                 }
+                foreach (var c in LiveComponents()) c.Render();
                 SceneManagement.SceneManager.LoadPending();
                 Input.EndFrame();
             }
@@ -66,7 +73,21 @@ namespace UnityEngine
             Resources.Reset();
             Physics.Reset();
             SceneManagement.SceneManager.Reset();
+            Shader.Reset();
+            LightmapSettings.lightmaps = new LightmapData[0];
+            RenderSettings.fogColor = Color.gray;
+            AudioListener.pause = false;
+            Graphics.screen.drawnWith = null;
+            Graphics.screen.blits = 0;
             Resetting?.Invoke();
+        }
+
+        static IEnumerable<Component> LiveComponents()
+        {
+            foreach (var go in sceneObjects.ToArray())
+                if (!go.destroyed && go.activeInHierarchy)
+                    foreach (var c in go.components.ToArray())
+                        if (!c.destroyed) yield return c;
         }
 
         static IEnumerable<MonoBehaviour> LiveBehaviours()
