@@ -4,7 +4,8 @@
 //   Input.EndTouch([fingerId])            lifts it (Ended for one frame, then gone)
 //   Input.mousePosition = v; Input.SetMouseButton(button, down)
 //   Input.SetKey(KeyCode, down); Input.SetButton(name, down); Input.SetAxis(name, value)
-// A key, mouse button or touch "down"/"up" shows only in the frame it changes.
+// What is set between frames shows from the next frame on (and still reads the same after it);
+// a key, mouse button or touch "down"/"up" shows only in the frame it changes.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -26,10 +27,10 @@ namespace UnityEngine
         class Finger { public int id; public Vector2 pos, lastPos; public bool seen, lifted; public TouchPhase phase; }
 
         static readonly List<Finger> fingers = new List<Finger>();
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
-        static readonly HashSet<int> mouse = new HashSet<int>(), lastMouse = new HashSet<int>();
-        static readonly HashSet<string> buttons = new HashSet<string>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), frameKeys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
+        static readonly HashSet<int> mouse = new HashSet<int>(), frameMouse = new HashSet<int>(), lastMouse = new HashSet<int>();
+        static readonly HashSet<string> buttons = new HashSet<string>(), frameButtons = new HashSet<string>();
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>(), frameAxes = new Dictionary<string, float>();
         static Touch[] current = new Touch[0];
 
         public static void SetTouch(Vector2 position, int fingerId = 0)
@@ -55,12 +56,18 @@ namespace UnityEngine
         public static Touch[] touches { get { return (Touch[])current.Clone(); } }
         public static Touch GetTouch(int index) { return current[index]; }
 
-        public static bool GetMouseButton(int button) { return mouse.Contains(button); }
-        public static bool GetMouseButtonDown(int button) { return mouse.Contains(button) && !lastMouse.Contains(button); }
-        public static bool GetMouseButtonUp(int button) { return !mouse.Contains(button) && lastMouse.Contains(button); }
-        public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && lastKeys.Contains(key); }
-        public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
-        public static float GetAxisRaw(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0; }
+        public static bool GetMouseButton(int button) { return frameMouse.Contains(button); }
+        public static bool GetMouseButtonDown(int button) { return frameMouse.Contains(button) && !lastMouse.Contains(button); }
+        public static bool GetMouseButtonUp(int button) { return !frameMouse.Contains(button) && lastMouse.Contains(button); }
+        public static bool GetKeyUp(KeyCode key) { return !frameKeys.Contains(key) && lastKeys.Contains(key); }
+        public static bool GetButton(string buttonName) { return frameButtons.Contains(buttonName); }
+        public static float GetAxisRaw(string axisName) { return frameAxes.TryGetValue(axisName, out var v) ? v : 0; }
+
+        static void Take<T>(HashSet<T> last, HashSet<T> frame, HashSet<T> now)
+        {
+            last?.Clear(); last?.UnionWith(frame);
+            frame.Clear(); frame.UnionWith(now);
+        }
 
         internal static void BeginFrame()
         {
@@ -70,20 +77,23 @@ namespace UnityEngine
                 f.seen = true;
             }
             current = fingers.Select(f => new Touch { fingerId = f.id, position = f.pos, phase = f.phase }).ToArray();
+            Take(lastKeys, frameKeys, keys);
+            Take(lastMouse, frameMouse, mouse);
+            Take(null, frameButtons, buttons);
+            frameAxes.Clear();
+            foreach (var a in axes) frameAxes[a.Key] = a.Value;
         }
 
         internal static void EndFrame()
         {
             fingers.RemoveAll(f => f.phase == TouchPhase.Ended);
             foreach (var f in fingers) f.lastPos = f.pos;
-            lastKeys.Clear(); lastKeys.UnionWith(keys);
-            lastMouse.Clear(); lastMouse.UnionWith(mouse);
         }
 
         internal static void Reset()
         {
-            fingers.Clear(); keys.Clear(); lastKeys.Clear(); mouse.Clear(); lastMouse.Clear();
-            buttons.Clear(); axes.Clear();
+            fingers.Clear(); keys.Clear(); frameKeys.Clear(); lastKeys.Clear(); mouse.Clear(); frameMouse.Clear(); lastMouse.Clear();
+            buttons.Clear(); frameButtons.Clear(); axes.Clear(); frameAxes.Clear();
             current = new Touch[0];
             mousePosition = Vector3.zero;
         }
