@@ -41,7 +41,8 @@ namespace UnityEngine
                 Physics.Simulate(Time.deltaTime);
                 RunStarts();
                 ForEachBehaviour("Update");
-                foreach (var mb in LiveBehaviours()) if (mb.coroutines.Count > 0 && mb.go.activeInHierarchy) mb.RunCoroutines();
+                // Coroutines go on while their behaviour is disabled, as in Unity; an inactive object stops them.
+                foreach (var c in LiveComponents()) if (c is MonoBehaviour mb && mb.coroutines.Count > 0 && mb.go.activeInHierarchy) mb.RunCoroutines();
                 foreach (var c in LiveComponents()) c.Tick(Time.deltaTime);
                 TweenStep?.Invoke(Time.deltaTime);
                 ForEachBehaviour("LateUpdate");

@@ -25,7 +25,8 @@ namespace UnityEngine
         static System.Random rng = new System.Random(0);
         internal static void Reset() { rng = new System.Random(0); }
 
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+        // Both ends included, as in Unity.
+        public static float Range(float min, float max) { return min + rng.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 
         public static Vector3 insideUnitSphere
