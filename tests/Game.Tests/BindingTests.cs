@@ -8,15 +8,19 @@ public class PanelModel : BindableObject
 {
     bool flag;
     int count;
+    int page;
     string title;
     PanelModel child;
     ICommand command;
+    Spine.AnimationState.TrackEntryDelegate complete;
 
     public bool Flag { get { return flag; } set { SetProperty(ref flag, value); } }
     public int Count { get { return count; } set { SetProperty(ref count, value); } }
+    public int Page { get { return page; } set { SetProperty(ref page, value); } }
     public string Title { get { return title; } set { SetProperty(ref title, value, "Title"); } }
     public PanelModel Child { get { return child; } set { SetProperty(ref child, value); } }
     public ICommand Command { get { return command; } set { SetProperty(ref command, value); } }
+    public Spine.AnimationState.TrackEntryDelegate Complete { get { return complete; } set { SetProperty(ref complete, value); } }
     public ObservableList<PanelModel> Items { get; } = new ObservableList<PanelModel>();
 
     // Changes the title without raising PropertyChanged.
