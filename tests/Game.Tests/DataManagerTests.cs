@@ -27,21 +27,14 @@ public class DataManagerTests
     {
         Engine.Reset();
         DataManager.Instance.Load<CarShopContainer>("CarShop");
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        try
+        var log = TestScene.Logged(() =>
         {
             Assert.Null(DataManager.Instance.Load<LevelConfigContainer>("NoSuchTable"));
             Assert.Null(DataManager.Instance.Load<LevelConfigContainer>("CarShop"));
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        });
 
-        Assert.Contains("File Data/NoSuchTable is not found.", log.ToString());
-        Assert.Contains("Type not match", log.ToString());
+        Assert.Contains("File Data/NoSuchTable is not found.", log);
+        Assert.Contains("Type not match", log);
     }
 
     [Fact]

@@ -9,11 +9,12 @@ public class ImageLocalizeTests
     {
         Engine.Reset();
         Localization.Instance.Language = Language.CHS;
-        var go = new GameObject("Logo");
-        go.SetActive(false);
-        var localize = go.AddComponent<ImageLocalize>();
-        localize.spriteName = "Logo";
-        go.SetActive(true);
+        ImageLocalize localize = null;
+        var go = TestScene.Build("Logo", o =>
+        {
+            localize = o.AddComponent<ImageLocalize>();
+            localize.spriteName = "Logo";
+        });
         Engine.Step(0.02f);
         var image = go.GetComponent<Image>();
         Assert.Same(Resources.Load<Sprite>("Localization/CHS/Logo"), image.sprite);

@@ -7,11 +7,12 @@ public class LanguageControllerTests
     public void StepsThroughItsLanguagesBothWaysFromTheCurrentOne()
     {
         Engine.Reset();
-        var go = new GameObject("Languages");
-        go.SetActive(false);
-        var controller = go.AddComponent<LanguageController>();
-        controller.languages = new[] { Language.CHS, Language.ENU, Language.JPN };
-        go.SetActive(true);
+        LanguageController controller = null;
+        TestScene.Build("Languages", go =>
+        {
+            controller = go.AddComponent<LanguageController>();
+            controller.languages = new[] { Language.CHS, Language.ENU, Language.JPN };
+        });
         Localization.Instance.Language = Language.ENU;
 
         Assert.Same(controller, LanguageController.Instance);

@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.UI;
+using Gravity.DataBinding;
 using Xunit;
 
 public class LocalizationTests
@@ -36,5 +38,33 @@ public class LocalizationTests
         {
             localization.LanguageChanged -= counter;
         }
+    }
+
+    public class PriceSource
+    {
+        public decimal Price { get { return 1234.5m; } }
+    }
+
+    [Fact]
+    public void CultureTextBinderFormatsAgainInTheNewLanguage()
+    {
+        Engine.Reset();
+        Localization.Instance.Language = Language.ENU;
+        CultureTextBinder binder = null;
+        var go = TestScene.Build("Price", o =>
+        {
+            o.AddComponent<DataContext>().Source = new PriceSource();
+            binder = o.AddComponent<CultureTextBinder>();
+            binder.textSourcePath = "Price";
+            binder.textFormatString = "{0:C}";
+        });
+        Engine.Step(0.02f);
+        var text = go.GetComponent<Text>();
+        Assert.Equal("$1,234.50", text.text);
+
+        Localization.Instance.Language = Language.CHS;
+        Assert.Equal("¥1,234.50", text.text);
+        Object.Destroy(go);
+        Engine.Step(0.02f);
     }
 }
