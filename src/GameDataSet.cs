@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using Gravity.ShootArrow;
 
 /// <summary>
 /// Plain singleton holding the game tables. Every table is read once, on first use of Instance,
-/// from Resources/Data through DataManager, and kept in dictionaries by the key callers look up.
+/// from Resources/Data through DataManager, and kept in dictionaries by the key callers look up
+/// (each key once per table).
 /// A lookup with an unknown key returns null. The gacha tables are in GameDataSet.Gacha.cs.
 /// </summary>
 public partial class GameDataSet
@@ -58,7 +60,7 @@ public partial class GameDataSet
         var dataManager = DataManager.Instance;
 
         carShopItems = dataManager.Load<CarShopContainer>(CarShopPath).items;
-        carShopDictionary = ToDictionary(carShopItems, item => item.id);
+        carShopDictionary = carShopItems.ToDictionary(item => item.id);
 
         var levelConfigs = dataManager.Load<LevelConfigContainer>(LevelConfigPath).items;
         roadLevelConfigDictionary = new Dictionary<int, LevelConfigItem>();
@@ -67,40 +69,22 @@ public partial class GameDataSet
             roadLevelConfigDictionary.Add(i, levelConfigs[i]);
         }
 
-        levelMissionDictionary = ToDictionary(dataManager.Load<LevelMissionContainer>(LevelMissionPath).items, item => item.level);
-        advertisementDictionary = ToDictionary(dataManager.Load<AdvertisementContainer>(AdvertisementPath).AdvertisementItems, item => item.ItemID);
-        avatarMissionDictionary = ToDictionary(dataManager.Load<AvatarMissionContainer>(AvatarMissionPath).AvatarMissions, item => item.MissionID);
-        dailyMissionDictionary = ToDictionary(dataManager.Load<MissionContainer>(MissionPath).DailyMissions, item => item.MissionID);
-        kpiConfigDictionary = ToDictionary(dataManager.Load<KPIContainer>(KPIPath).Configs, item => item.Type);
-        currencyItemDictionary = ToDictionary(dataManager.Load<CurrencyItemContainer>(CurrencyItemPath).CurrencyItems, item => item.ItemID);
-        levelDataDictionary = ToDictionary(dataManager.Load<LevelContainer>(LevelPath).LevelList, item => item.LevelID);
+        levelMissionDictionary = dataManager.Load<LevelMissionContainer>(LevelMissionPath).items.ToDictionary(item => item.level);
+        advertisementDictionary = dataManager.Load<AdvertisementContainer>(AdvertisementPath).AdvertisementItems.ToDictionary(item => item.ItemID);
+        avatarMissionDictionary = dataManager.Load<AvatarMissionContainer>(AvatarMissionPath).AvatarMissions.ToDictionary(item => item.MissionID);
+        dailyMissionDictionary = dataManager.Load<MissionContainer>(MissionPath).DailyMissions.ToDictionary(item => item.MissionID);
+        kpiConfigDictionary = dataManager.Load<KPIContainer>(KPIPath).Configs.ToDictionary(item => item.Type);
+        currencyItemDictionary = dataManager.Load<CurrencyItemContainer>(CurrencyItemPath).CurrencyItems.ToDictionary(item => item.ItemID);
+        levelDataDictionary = dataManager.Load<LevelContainer>(LevelPath).LevelList.ToDictionary(item => item.LevelID);
         LoadGachaBoxData(dataManager);
     }
 
     partial void LoadGachaBoxData(DataManager dataManager);
 
-    static Dictionary<TKey, TValue> ToDictionary<TKey, TValue>(List<TValue> rows, System.Func<TValue, TKey> keyOf)
-    {
-        var dictionary = new Dictionary<TKey, TValue>();
-        foreach (var row in rows)
-        {
-            // Add throws on a duplicate key, so each key may appear only once in a table.
-            dictionary.Add(keyOf(row), row);
-        }
-        return dictionary;
-    }
-
-    static TValue Find<TKey, TValue>(Dictionary<TKey, TValue> dictionary, TKey key) where TValue : class
-    {
-        TValue value;
-        dictionary.TryGetValue(key, out value);
-        return value;
-    }
-
     #region Lookups
     public CarShopItem GetCarShopItem(string carId)
     {
-        return Find(carShopDictionary, carId);
+        return carShopDictionary.GetValueOrDefault(carId);
     }
 
     /// <summary>
@@ -109,17 +93,17 @@ public partial class GameDataSet
     /// </summary>
     public LevelMissionItem GetLevelMissionItem(int level)
     {
-        return Find(levelMissionDictionary, level % levelMissionDictionary.Count);
+        return levelMissionDictionary.GetValueOrDefault(level % levelMissionDictionary.Count);
     }
 
     public LevelConfigItem GetLevelRoadConfigItem(int index)
     {
-        return Find(roadLevelConfigDictionary, index);
+        return roadLevelConfigDictionary.GetValueOrDefault(index);
     }
 
     public AdvertisementItem GetAdvertisementItemData(string id)
     {
-        return Find(advertisementDictionary, id);
+        return advertisementDictionary.GetValueOrDefault(id);
     }
 
     /// <summary>
@@ -127,39 +111,32 @@ public partial class GameDataSet
     /// </summary>
     public AdvertisementItem GetAdvertisementItemData(AdCategory category)
     {
-        foreach (var item in advertisementDictionary.Values)
-        {
-            if (item.Category == category)
-            {
-                return item;
-            }
-        }
-        return null;
+        return advertisementDictionary.Values.FirstOrDefault(item => item.Category == category);
     }
 
     public AvatarMissionData GetAvatarMissionData(int missionID)
     {
-        return Find(avatarMissionDictionary, missionID);
+        return avatarMissionDictionary.GetValueOrDefault(missionID);
     }
 
     public DailyMissionData GetDailyMissionData(int missionID)
     {
-        return Find(dailyMissionDictionary, missionID);
+        return dailyMissionDictionary.GetValueOrDefault(missionID);
     }
 
     public KPIConfig GetKPIConfig(KPIType type)
     {
-        return Find(kpiConfigDictionary, type);
+        return kpiConfigDictionary.GetValueOrDefault(type);
     }
 
     public CurrencyItemData GetCurrencyItemData(string itemID)
     {
-        return Find(currencyItemDictionary, itemID);
+        return currencyItemDictionary.GetValueOrDefault(itemID);
     }
 
     public LevelData GetLevelData(int levelID)
     {
-        return Find(levelDataDictionary, levelID);
+        return levelDataDictionary.GetValueOrDefault(levelID);
     }
     #endregion
 }
