@@ -231,6 +231,7 @@ namespace Gravity.ShootArrow
         private ClientService()
         {
             handlers = new NetworkMessageHandlers();
+            RegisterHandlers();
         }
 
         /// <summary>
