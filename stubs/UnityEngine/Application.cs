@@ -1,8 +1,9 @@
-// Stands in for the Unity engine: Application, Screen and SystemInfo.
+// Stands in for the Unity engine: Application, Screen, SystemInfo and Handheld.
 // The host and the tests set what the device reports (Engine.Reset restores the defaults):
 //   Application.internetReachability, Application.isEditor, Screen.width/height/dpi,
 //   SystemInfo.supportsImageEffects are settable; Application.SetPause(paused) sends
 //   OnApplicationPause(paused) to every active behaviour, as the phone does when the app goes away.
+//   Handheld.vibrations counts the Vibrate calls since the last reset.
 namespace UnityEngine
 {
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -25,6 +26,7 @@ namespace UnityEngine
             Screen.height = 1280;
             Screen.dpi = 320;
             SystemInfo.supportsImageEffects = true;
+            Handheld.vibrations = 0;
         }
 
         static Application() { Reset(); }
@@ -40,5 +42,11 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static bool supportsImageEffects { get; set; } = true;
+    }
+
+    public static class Handheld
+    {
+        public static int vibrations { get; set; }
+        public static void Vibrate() { vibrations++; }
     }
 }

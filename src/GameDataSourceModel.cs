@@ -1,0 +1,6 @@
+/// <summary>
+/// The game values an IDataModifier changes; nothing implements IDataModifier yet.
+/// </summary>
+public class GameDataSourceModel
+{
+}
