@@ -77,6 +77,14 @@ public class AvatarItemModel : BindableObject, IItemModel
         }
     }
 
+    public string GradeName
+    {
+        get
+        {
+            return nestCharacterData.Grade.ToString();
+        }
+    }
+
     public CharacterUnlockType UnlockType
     {
         get

@@ -68,12 +68,12 @@ public class CarShopItemModel : BindableObject
         UnlockCommand = new RelayCommand(() =>
         {
             // Gold is checked before the purchase dialog opens; the unlock itself only runs when
-            // the dialog reports Success.
+            // the dialog reports Commit.
             if (PlayerCharacter.Instance.Gold >= nestData.price)
             {
                 PurchaseViewModel.Instance.Open(PurchaseViewModel.PurchaseType.Model, Price, (result) =>
                 {
-                    if (result == PurchaseViewModel.PurchaseResult.Success)
+                    if (result == PurchaseViewModel.PurchaseResult.Commit)
                     {
                         LocalServerService.Instance.UnlockCarModel(nestData.id, false);
                     }

@@ -62,11 +62,11 @@ public class CarShopSkinModel : BindableObject
                 // because no gold is charged.
                 PurchaseViewModel.Instance.Open(PurchaseViewModel.PurchaseType.Skin, 0, (result) =>
                 {
-                    if (result == PurchaseViewModel.PurchaseResult.Success)
+                    if (result == PurchaseViewModel.PurchaseResult.Commit)
                     {
                         Utils.OpenAd(AdCategory.UnlockSkinRV, (adResult) =>
                         {
-                            if (adResult == AdsResult.Success)
+                            if (adResult == AdsResult.Finished)
                             {
                                 // The unlock picks a skin through the garage rather than this
                                 // index, so the skin unlocked may not be this one.

@@ -16,7 +16,7 @@ using UnityEngine.UI;
 public class GachaBoxViewModel : BindableMonoBehaviour
 {
     /// <summary>
-    /// Flow: WaitOpenGachaBox, then GachaBoxAnim on a Succeed reply, then WaitOpendDetail in
+    /// Flow: WaitOpenGachaBox, then GachaBoxAnim on a Success reply, then WaitOpendDetail in
     /// OpenBox, then DetailAllOpend once every reward is shown. ConfirmDetail and EnterPanel return
     /// to WaitOpenGachaBox.
     /// </summary>
@@ -195,7 +195,7 @@ public class GachaBoxViewModel : BindableMonoBehaviour
         NewGachaBoxRarityConfig gachaBox = GameDataSet.Instance.GetGachaBoxRarityItemData(gachaBoxID);
         CurGachaBoxType = gachaBox.gachaBoxType;
 
-        // The state is pushed before the request. A Succeed reply sets GachaBoxAnim, and
+        // The state is pushed before the request. A Success reply sets GachaBoxAnim, and
         // EnterPanel would put it back to WaitOpenGachaBox if it ran after the reply.
         ScreenManagerEx.Instance.PushState("GachaBoxMenu");
         Utils.DelayCallBack(() =>
@@ -239,7 +239,7 @@ public class GachaBoxViewModel : BindableMonoBehaviour
         {
             ToastViewModel.Instance.ShowText("没有足够多的金币", false);
         }
-        else if(result == GachaboxResult.Succeed)
+        else if(result == GachaboxResult.Success)
         {
             CurrentPanelState = GachaPanelState.GachaBoxAnim;
 

@@ -1,5 +1,6 @@
 using System;
 using DG.Tweening;
+using Gravity.ShootArrow;
 using UnityEngine;
 
 /// <summary>
@@ -55,6 +56,21 @@ public static class Utils
         {
             UnityEngine.Object.Destroy(parent.GetChild(i).gameObject);
         }
+    }
+
+    /// <summary>
+    /// Shows the ad of that category through AdvertisementManager; callback gets the result
+    /// (NotReady at once when no ad has that category).
+    /// </summary>
+    public static void OpenAd(AdCategory category, Action<AdsResult> callback)
+    {
+        var item = GameDataSet.Instance.GetAdvertisementItemData(category);
+        if (item == null)
+        {
+            SafeInvoke(callback, AdsResult.NotReady);
+            return;
+        }
+        AdvertisementManager.Instance.Show(item.AndroidID, item.ItemAdsType, callback);
     }
 
     public static bool NetworkLinkState()
