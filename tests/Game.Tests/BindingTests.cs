@@ -12,6 +12,8 @@ public class PanelModel : BindableObject
     string title;
     PanelModel child;
     ICommand command;
+    Color tint;
+    AnimatorTrigger trigger;
     Spine.AnimationState.TrackEntryDelegate complete;
 
     public bool Flag { get { return flag; } set { SetProperty(ref flag, value); } }
@@ -20,6 +22,8 @@ public class PanelModel : BindableObject
     public string Title { get { return title; } set { SetProperty(ref title, value, "Title"); } }
     public PanelModel Child { get { return child; } set { SetProperty(ref child, value); } }
     public ICommand Command { get { return command; } set { SetProperty(ref command, value); } }
+    public Color Tint { get { return tint; } set { SetProperty(ref tint, value); } }
+    public AnimatorTrigger Trigger { get { return trigger; } set { SetProperty(ref trigger, value); } }
     public Spine.AnimationState.TrackEntryDelegate Complete { get { return complete; } set { SetProperty(ref complete, value); } }
     public ObservableList<PanelModel> Items { get; } = new ObservableList<PanelModel>();
 

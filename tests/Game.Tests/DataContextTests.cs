@@ -27,7 +27,8 @@ public class DataContextTests
     public void NamedSourceDrivesBoolAndAlphaSelectors()
     {
         Engine.Reset();
-        var model = new PanelModel { Flag = true, Count = 2 };
+        Localization.Instance.Language = Language.ENU;
+        var model = new PanelModel { Flag = true, Count = 2, Tint = Color.red };
         TestScene.Build("Bindings", go => go.AddComponent<BindingManager>());
         GameObject on = new GameObject("On"), off = new GameObject("Off");
         var low = new GameObject("Low").AddComponent<Image>();
@@ -45,6 +46,13 @@ public class DataContextTests
                 new AlphaIntSelector.Config { value = 3, targets = new Graphic[] { low, high } },
             };
         }, panel.transform);
+        var text = TestScene.Build("Text", go =>
+        {
+            var binder = go.AddComponent<CultureTextBinder>();
+            binder.textSourcePath = "Count";
+            binder.textFormatString = "x{0:N1}";
+            binder.colorSourcePath = "Tint";
+        }, panel.transform).GetComponent<Text>();
         BindingManager.Instance.AddSource(model, "Panel");
 
         Engine.Step(0.02f);
@@ -52,12 +60,17 @@ public class DataContextTests
         Assert.False(off.activeSelf);
         Assert.Equal(1f, low.color.a);
         Assert.Equal(0f, high.color.a);
+        Assert.Equal("x2.0", text.text);
+        Assert.Equal(Color.red, text.color);
 
         model.Flag = false;
         model.Count = 3;
+        model.Tint = Color.green;
         Assert.False(on.activeSelf);
         Assert.True(off.activeSelf);
         Assert.Equal(1f, high.color.a);
+        Assert.Equal("x3.0", text.text);
+        Assert.Equal(Color.green, text.color);
     }
 
     [Fact]
