@@ -136,6 +136,9 @@ namespace LantaNix
             var temp = item.GetComponent<GroundItem>();
             temp.roadConfigData = cur;
             temp.Build(lastGroundItem);
+            // A piece carrying an obstacle road (the car road) builds it with the piece.
+            var obstacleRoad = item.GetComponent<AObsatalRoadItem>();
+            if (obstacleRoad != null) obstacleRoad.Build(item, cur.right);
             AddPlayerRoadPoints(temp);
             lastGroundItem = temp;
             return temp;

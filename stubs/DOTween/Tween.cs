@@ -1,7 +1,7 @@
 // Stand-in for DOTween (DG.Tweening): the tween types, their settings and the static DOTween
 // entry. Tweens start at the next frame and advance by the engine's scaled frame delta
-// (UnityEngine.Engine.TweenStep) times their own timeScale; a finished tween calls onComplete
-// and is dropped. UnityEngine.Engine.Reset drops every tween.
+// (UnityEngine.Engine.TweenStep) times their own timeScale (with none to advance, at timeScale 0, they
+// stay as they are); a finished tween calls onComplete and is dropped. Engine.Reset drops every tween.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -120,7 +120,7 @@ namespace DG.Tweening
             {
                 if ((object)tween.target != null && tween.target == null)
                     tween.killed = true;
-                if (tween.killed || !tween.playing)
+                if (tween.killed || !tween.playing || dt * tween.timeScale == 0)
                     continue;
                 if (tween.Advance(dt * tween.timeScale) && !tween.killed)
                 {
