@@ -8,10 +8,11 @@
 //   show SOURCE PATH       print what the text bound to PATH of SOURCE shows
 //   button OBJECT METHOD   call an inspector [Button] method of a component on the named object
 //   quit
-// What the code logs goes to standard output.
+// What the code logs goes to standard output, and so do the game's events (goal, crash, river,
+// failure, parking), which the screens would show.
 using System;
 using System.Globalization;
-using System.Linq;
+using Gravity.GameEvent;
 using UnityEngine;
 
 public static class Program
@@ -20,6 +21,12 @@ public static class Program
 
     public static void Main()
     {
+        // The scene has no screens: the game's events, which they would show, are printed.
+        Tell<OnGoalEvent>(e => "goal reached");
+        Tell<OnCrashEvent>(e => "crashed");
+        Tell<OnInRiverEvent>(e => "in the river");
+        Tell<OnDieEvent>(e => "run failed");
+        Tell<OnParkingEvent>(e => e.success ? "parked in the bay" : "parked outside the bay");
         GameScene.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene(GameScene.Name);
         Engine.Step(FrameTime);
@@ -105,6 +112,11 @@ public static class Program
         }
         Input.EndTouch();
         Engine.Step(FrameTime);
+    }
+
+    static void Tell<T>(Func<T, string> text)
+    {
+        EventManager.Instance.AddListener<T>(e => Console.WriteLine(text(e)));
     }
 
     static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
