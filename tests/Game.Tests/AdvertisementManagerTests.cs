@@ -31,6 +31,22 @@ public class AdvertisementManagerTests
     }
 
     [Fact]
+    public void OpenAdShowsTheAdOfItsCategorysItem()
+    {
+        Engine.Reset();
+        UiScene.Boxes(Panel);
+        UiScene.Audio(1f);
+        Engine.Step(0.02f);
+        var results = new List<AdsResult>();
+        WBServiceProvider.Instance.ReadyAd("rv_unlock_skin", AdEnd.Watched);
+
+        Utils.OpenAd(Gravity.ShootArrow.AdCategory.UnlockSkinRV, results.Add);
+        Utils.OpenAd(Gravity.ShootArrow.AdCategory.CountDownRV, results.Add);
+        TestScene.Run(0.1f);
+        Assert.Equal(new[] { AdsResult.NotReady, AdsResult.Finished }, results);
+    }
+
+    [Fact]
     public void FailsAtOnceOfflineOrWhenTheAdIsNotReady()
     {
         Engine.Reset();
