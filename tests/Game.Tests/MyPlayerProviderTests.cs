@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Gravity.GameEvent;
 using LantaNix;
@@ -18,6 +19,8 @@ public static class Drive
 
     public static MyPlayerProvider Level(int level, string car = "1001")
     {
+        // No saved settings: sound and vibration on.
+        Environment.SetEnvironmentVariable("GAME_PREFS_DIR", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
         Engine.Reset();
         Events.Clear();
         PlayerCharacter.Instance.PlayerMsg.GameLevel = level;
