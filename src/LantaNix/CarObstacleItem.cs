@@ -68,6 +68,8 @@ namespace LantaNix
 
         protected override void DeActive()
         {
+            // Also called when it is destroyed, after its run may have ended already.
+            if (tweener == null) return;
             tweener.Pause();
             tweener.Kill();
             tweener = null;

@@ -35,6 +35,8 @@ namespace LantaNix
 
         public override void Deactive()
         {
+            // Also called when it is destroyed, after a crash may have stopped it already.
+            if (seq == null) return;
             seq.Pause();
             seq.Kill();
             seq = null;

@@ -153,5 +153,7 @@ public class MyPlayerProviderTests : IDisposable
         Assert.True(crashed);
         Assert.Equal(MyPlayerProvider.Mode.Die, car.MyMode);
         Assert.Equal(vibrations + 1, Handheld.vibrations);
+        // The stopped road and the pooled cars go quietly with the scene.
+        Assert.Empty(TestScene.Logged(Engine.Reset));
     }
 }
