@@ -7,7 +7,7 @@ using Gravity.ShootArrow;
 /// </summary>
 public partial class GameDataSet
 {
-    public const string GachaBoxPath = "GachaBox";
+    const string GachaBoxPath = "GachaBox";
 
     Dictionary<string, NewGachaBoxRarityConfig> gachaBoxRarityDictionary;
     Dictionary<string, NewGachaBoxConfig> gachaBoxItemDictionary;

@@ -11,15 +11,15 @@ using Gravity.ShootArrow;
 public partial class GameDataSet
 {
     #region Paths
-    public const string CarShopPath = "CarShop";
-    public const string LevelConfigPath = "LevelConfig";
-    public const string LevelMissionPath = "LevelMission";
-    public const string AdvertisementPath = "Advertisement";
-    public const string AvatarMissionPath = "AvatarMission";
-    public const string MissionPath = "Mission";
-    public const string KPIPath = "KPI";
-    public const string CurrencyItemPath = "CurrencyItem";
-    public const string LevelPath = "Level";
+    const string CarShopPath = "CarShop";
+    const string LevelConfigPath = "LevelConfig";
+    const string LevelMissionPath = "LevelMission";
+    const string AdvertisementPath = "Advertisement";
+    const string AvatarMissionPath = "AvatarMission";
+    const string MissionPath = "Mission";
+    const string KPIPath = "KPI";
+    const string CurrencyItemPath = "CurrencyItem";
+    const string LevelPath = "Level";
     #endregion
 
     #region Tables

@@ -12,7 +12,7 @@ using UnityEngine;
 /// </summary>
 public class Localization
 {
-    public const string PathFormat = "Language_{0}";
+    const string PathFormat = "Language_{0}";
 
     private global::Language language;
     private CultureInfo currentCulture;
