@@ -1,0 +1,36 @@
+using Gravity.Platform.Android;
+using UnityEngine;
+using Xunit;
+
+public class CarShopSkinModelTests
+{
+    [Fact]
+    public void ALockedSkinIsUnlockedByAWatchedAdAndAFailedAdShowsTheToast()
+    {
+        Engine.Reset();
+        UiScene.Boxes("LoadingViewModelPanel", "PurchaseViewModelPanel", "ToastViewModelPanel");
+        var purchase = UiScene.Add<PurchaseViewModel>();
+        var toast = UiScene.Add<ToastViewModel>();
+        UiScene.Add<GaragePanelViewModel>();
+        UiScene.Audio(1f);
+        Engine.Step(0.02f);
+        var car = PlayerCharacter.Instance.CarModelID;
+        var owned = BagManager.Instance.InventoryMsg.CarShopUnlockItems[car];
+        var skins = owned.Skin;
+        owned.Skin = "0";
+        var skin = new CarShopSkinModel(GameDataSet.Instance.GetCarShopItem(car), 1);
+        try
+        {
+            foreach (var end in new[] { AdEnd.Skipped, AdEnd.Watched })
+            {
+                WBServiceProvider.Instance.ReadyAd("rv_unlock_skin", end);
+                skin.SelectedCommand.Execute();
+                purchase.commitCommand.Execute();
+                TestScene.Run(0.1f);
+                Assert.Equal(end == AdEnd.Watched, skin.CurCarSkinState == CarShopSkinModel.CarSkinState.Unlock);
+            }
+            Assert.Equal(GlobalStaticVariable.ADFail, toast.Description);
+        }
+        finally { owned.Skin = skins; }
+    }
+}
