@@ -75,21 +75,23 @@ public class ClientServiceTests
             raised.Select(r => (r.Item1, JsonConvert.SerializeObject(r.Item2))));
     }
 
-    // The server answers a request it does not know with NotifyError(InvalidRequest), and a known
-    // request with its reply (here the level before the result, as ClientService reads it).
+    // The server answers a request it does not know, or cannot read, with NotifyError
+    // (InvalidRequest), and a known one with its reply (here the level before the result).
     [Fact]
-    public void TheServerAnswersAnUnknownRequestWithNotifyError()
+    public void TheServerAnswersAnUnknownOrUnreadableRequestWithNotifyError()
     {
         using var net = new NetScene();
         net.Connect();
         var raised = new List<string>();
         using (Record((name, args) => raised.Add(name + JsonConvert.SerializeObject(args))))
         {
-            new ServerNetworkServiceProxy(NetworkCore.Instance.Client).GetServerVersion();
+            var network = new ServerNetworkServiceProxy(NetworkCore.Instance.Client);
+            network.GetServerVersion();
+            network.CreateAccount(new AccountArgs());
             ClientService.Instance.ServerService.ClaimPlayerLevelReward(3);
-            Assert.True(NetScene.Until(() => raised.Count == 2));
+            Assert.True(NetScene.Until(() => raised.Count == 3));
         }
-        Assert.Equal(new[] { "NotifyErrorEvent[1]", "ReplyClaimPlayerLevelRewardEvent[3,0]" }, raised);
+        Assert.Equal(new[] { "NotifyErrorEvent[1]", "NotifyErrorEvent[1]", "ReplyClaimPlayerLevelRewardEvent[3,0]" }, raised);
     }
 
     // Dispatch reads only the leading number before the handler runs; an unregistered number is
