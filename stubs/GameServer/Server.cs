@@ -21,9 +21,6 @@ namespace GameServer
 {
     public class Server
     {
-        /// <summary>The application name the client's NetworkCore connects with.</summary>
-        public const string AppIdentifier = "ShootArrow";
-
         readonly NetServer server;
         readonly List<byte[]> requests = new List<byte[]>();
         readonly Dictionary<ushort, Func<NetBuffer, object[]>> answers;
@@ -32,10 +29,13 @@ namespace GameServer
         Thread thread;
         volatile bool running;
 
-        /// <summary>A server for 127.0.0.1 at port (0: a free port, read back from Port once started).</summary>
+        /// <summary>
+        /// A server for 127.0.0.1 at port (0: a free port, read back from Port once started; the
+        /// client looks at NetworkCore.Port).
+        /// </summary>
         public Server(int port)
         {
-            server = new NetServer(new NetPeerConfiguration(AppIdentifier) { Port = port });
+            server = new NetServer(new NetPeerConfiguration(NetworkCore.AppIdentifier) { Port = port });
             var data = JObject.Parse(Resources.Load<TextAsset>("Data/GachaBox").text);
             rarities = data["RarityItems"].Cast<JObject>().ToDictionary(r => (string)r["ItemID"]);
             answers = new Dictionary<ushort, Func<NetBuffer, object[]>>
