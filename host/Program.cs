@@ -1,4 +1,5 @@
-// The start: does Unity's part and no more. It registers the scene "Game" (GameScene), loads it,
+// The start: does Unity's part and no more. It starts the game's server on 127.0.0.1 at the port
+// the game connects to (GAME_SERVER_PORT), registers the scene "Game" (GameScene), loads it,
 // steps frames at 60 a simulated second and reads commands from standard input, one a line:
 //   wait S                 run S seconds
 //   touch X Y | move X Y   a finger down at, or moved to, screen point X Y; release lifts it
@@ -13,6 +14,7 @@
 using System;
 using System.Globalization;
 using Gravity.GameEvent;
+using Gravity.ShootArrow;
 using UnityEngine;
 
 public static class Program
@@ -27,6 +29,9 @@ public static class Program
         Tell<OnInRiverEvent>(e => "in the river");
         Tell<OnDieEvent>(e => "run failed");
         Tell<OnParkingEvent>(e => e.success ? "parked in the bay" : "parked outside the bay");
+        // The game's server, on this machine at the port the game connects to.
+        var server = new GameServer.Server(NetworkCore.Port);
+        server.Start();
         GameScene.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene(GameScene.Name);
         Engine.Step(FrameTime);
@@ -45,6 +50,7 @@ public static class Program
                 Console.WriteLine("? " + line);
             }
         }
+        server.Stop();
     }
 
     /// <summary>Runs one command; false when it is not one.</summary>

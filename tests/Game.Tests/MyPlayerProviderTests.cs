@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Gravity.GameEvent;
+using Gravity.ShootArrow;
 using LantaNix;
 using UnityEngine;
 using Xunit;
@@ -51,9 +52,11 @@ public static class Drive
         return GameAudioManager.Instance.transform.Cast<Transform>().First(t => t.name == name).GetComponent<AudioSource>();
     }
 
-    /// <summary>A new player's level and car again, and no listener left behind.</summary>
+    /// <summary>A new player's level and car again, and no listener or connection left behind.</summary>
     public static void Restore()
     {
+        Engine.Reset();
+        NetworkCore.Instance.Client?.Shutdown("");
         PlayerCharacter.Instance.PlayerMsg.GameLevel = 0;
         PlayerCharacter.Instance.PlayerMsg.CarModelID = GameDataSet.Instance.carShopItems[0].id;
         EventManager.Instance.RemoveListener(die);
