@@ -365,8 +365,9 @@ public class MyPlayerProvider : BindableMonoBehaviour
     /// </summary>
     public void InRiver()
     {
-        tweener.Pause();
-        tweener.Kill();
+        // No path tween when a jump falls short into the water.
+        tweener?.Pause();
+        tweener?.Kill();
         tweener = null;
         if (lookAtTweener != null)
         {

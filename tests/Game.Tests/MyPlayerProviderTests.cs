@@ -141,6 +141,19 @@ public class MyPlayerProviderTests : IDisposable
     }
 
     [Fact]
+    public void AJumpThatFallsShortEndsInTheRiver()
+    {
+        var car = Drive.Level(1);
+        Drive.Start();
+        Drive.Hold(2);
+        Drive.Release(0.5f);
+        Assert.Equal(MyPlayerProvider.Mode.Flying, car.MyMode);
+        Drive.Run(1);
+        Assert.IsType<OnInRiverEvent>(Drive.Events.First());
+        Assert.Equal(MyPlayerProvider.Mode.Die, car.MyMode);
+    }
+
+    [Fact]
     public void TrafficHittingTheCarEndsTheRunWithTheCrashEffect()
     {
         var car = Drive.Level(3, "1002");
