@@ -66,7 +66,8 @@ public class AnalyticsManager : MonoBehaviour
         currentProvider = new DummyAnalytisProvider();
         currentProvider.EnableDebug = enableDebug;
 
-        currentProvider = new DummyAnalytisProvider();
+        if (providerType == AnalyticsProviderType.CalriTor)
+            currentProvider = new VIAnalyticsProvider();
         currentProvider.EnableDebug = enableDebug;
     }
 

@@ -24,8 +24,6 @@ public class AnalyticsManagerTests
     {
         Engine.Reset();
         var analytics = AnalyticsManager.Instance;
-        // The manager builds only its dummy provider; the phone's one is put in its place.
-        TestScene.Set(analytics, "currentProvider", new VIAnalyticsProvider());
 
         analytics.PostEvent(new LevelEnd { level = 1 });
         analytics.PostEvent(new LevelEnd { level = 2 });
@@ -42,7 +40,6 @@ public class AnalyticsManagerTests
     {
         Engine.Reset();
         var analytics = AnalyticsManager.Instance;
-        TestScene.Set(analytics, "currentProvider", new VIAnalyticsProvider());
 
         var log = TestScene.Logged(() =>
         {
