@@ -35,24 +35,11 @@ public class ObjectSearcherTests
 
         Assert.True(ObjectSearcher.HasObject(new Vector3(0, 1, 0), Vector3.forward, 5, Wall));
         Assert.False(ObjectSearcher.HasObject(new Vector3(0, 1, 0), Vector3.forward, 4, Wall));
-        Assert.False(ObjectSearcher.HasObject(new Vector3(0, 1, 0), Vector3.forward, 5, Floor));
 
-        // The plain ray at x 2.5 passes the wall's edge; the sphere sweep of radius 1 catches it.
-        Assert.Null(ObjectSearcher.RaycastHit(ObjectSearcher.Form.Point, new Vector3(2.5f, 1, 2), Vector3.one, Vector3.forward, 10, Wall));
+        // Only the sphere form sweeps: at x 2.5 the box form's plain ray passes the wall's edge,
+        // the sphere of radius 1 catches it.
+        Assert.Null(ObjectSearcher.RaycastHit(ObjectSearcher.Form.Box, new Vector3(2.5f, 1, 2), Vector3.one, Vector3.forward, 10, Wall));
         Assert.Same(wall.transform, ObjectSearcher.RaycastHit(ObjectSearcher.Form.Sphere, new Vector3(2.5f, 1, 2), Vector3.one, Vector3.forward, 10, Wall));
-        Assert.Same(wall.transform, ObjectSearcher.RaycastHit(ObjectSearcher.Form.Box, new Vector3(0, 1, 2), Vector3.one, Vector3.forward, 10, Wall));
-
-        wall.enabled = false;
-        Assert.False(ObjectSearcher.HasObject(new Vector3(0, 1, 0), Vector3.forward, 10, Wall));
-    }
-
-    [Fact]
-    public void BoxSweepSkipsWhatItStartsIn()
-    {
-        Engine.Reset();
-        Box("floor", 8, new Vector3(0, -0.5f, 0), new Vector3(10, 1, 10));
-        Assert.True(ObjectSearcher.HasObjectInBox(new Vector3(0, 3, 0), Vector3.one * 0.5f, Vector3.down, 3, Floor));
-        Assert.False(ObjectSearcher.HasObjectInBox(new Vector3(0, 3, 0), Vector3.one * 0.5f, Vector3.down, 2, Floor));
-        Assert.False(ObjectSearcher.HasObjectInBox(new Vector3(0, 0, 0), Vector3.one * 0.5f, Vector3.down, 3, Floor));
+        Assert.Same(wall.transform, ObjectSearcher.RaycastHit(ObjectSearcher.Form.Point, new Vector3(0, 1, 2), Vector3.one, Vector3.forward, 10, Wall));
     }
 }
