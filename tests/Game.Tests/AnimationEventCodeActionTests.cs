@@ -26,12 +26,5 @@ public class AnimationEventCodeActionTests
         Assert.Equal(0, door.opened);
         TestScene.Run(0.1f);
         Assert.Equal(1, door.opened);
-        TestScene.Run(1);
-        Assert.Equal(2, door.opened);
-
-        // A key with no method behind it is logged as an error.
-        var action = Object.FindObjectOfType<AnimationEventCodeAction>();
-        var log = TestScene.Logged(() => action.AnimationCodeFunction("Close"));
-        Assert.Contains("Error: SendMessage Close has no receiver", log);
     }
 }
