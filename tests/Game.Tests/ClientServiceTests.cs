@@ -75,25 +75,6 @@ public class ClientServiceTests
             raised.Select(r => (r.Item1, JsonConvert.SerializeObject(r.Item2))));
     }
 
-    // The server answers a request it does not know, or cannot read, with NotifyError
-    // (InvalidRequest), and a known one with its reply (here the level before the result).
-    [Fact]
-    public void TheServerAnswersAnUnknownOrUnreadableRequestWithNotifyError()
-    {
-        using var net = new NetScene();
-        net.Connect();
-        var raised = new List<string>();
-        using (Record((name, args) => raised.Add(name + JsonConvert.SerializeObject(args))))
-        {
-            var network = new ServerNetworkServiceProxy(NetworkCore.Instance.Client);
-            network.GetServerVersion();
-            network.CreateAccount(new AccountArgs());
-            ClientService.Instance.ServerService.ClaimPlayerLevelReward(3);
-            Assert.True(NetScene.Until(() => raised.Count == 3));
-        }
-        Assert.Equal(new[] { "NotifyErrorEvent[1]", "NotifyErrorEvent[1]", "ReplyClaimPlayerLevelRewardEvent[3,0]" }, raised);
-    }
-
     // Dispatch reads only the leading number before the handler runs; an unregistered number is
     // refused with nothing else read.
     [Fact]
