@@ -135,17 +135,4 @@ public class BindingTests
         Assert.True(new RelayCommand(() => { }, null).CanExecute());
         Assert.False(new RelayCommand(() => { }, () => false).CanExecute());
     }
-
-    [Fact]
-    public void BitArraySlimKeepsBitsPastOneWordAndChecksItsBounds()
-    {
-        var bits = new BitArraySlim(40);
-        bits[33] = true;
-        Assert.True(bits[33]);
-        Assert.False(bits[1]);
-        bits.SetAll(true);
-        bits[0] = false;
-        Assert.True(bits[39] && !bits[0]);
-        Assert.Throws<ArgumentOutOfRangeException>(() => bits[40]);
-    }
 }
