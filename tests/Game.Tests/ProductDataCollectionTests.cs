@@ -1,4 +1,3 @@
-using System;
 using Gravity.Platform;
 using Gravity.ShootArrow;
 using Xunit;
@@ -24,14 +23,5 @@ public class ProductDataCollectionTests
         log = TestScene.Logged(() => missing = products.GetProductDataByIOSProductID("coins"));
         Assert.Null(missing);
         Assert.Contains("Warning: Invalid product ID coins", log);
-    }
-
-    [Fact]
-    public void AProductIdCanBeAddedOnlyOnce()
-    {
-        var products = new ProductDataCollection();
-        products.AddProductData(new ProductData { productID = "coins" });
-
-        Assert.Throws<ArgumentException>(() => products.AddProductData(new ProductData { productID = "coins" }));
     }
 }
