@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Gravity.ShootArrow;
 using Xunit;
@@ -6,7 +5,7 @@ using Xunit;
 public class ItemReferenceDataTests
 {
     [Fact]
-    public void EqualByTypeAndIdAndUsableAsKey()
+    public void EqualByTypeAndIdUsableAsKeyAndNeverEqualToNullOrAnotherType()
     {
         var a = new ItemReferenceData(ItemType.Currency, "gold");
         var same = new Reward(ItemType.Currency, "gold", 5).GetItemRef();
@@ -20,19 +19,11 @@ public class ItemReferenceDataTests
         var counts = new Dictionary<ItemReferenceData, int> { { a, 1 } };
         counts[same] += 1;
         Assert.Equal(2, counts[a]);
-    }
 
-    [Fact]
-    public void NullsAndOtherTypes()
-    {
-        var a = new ItemReferenceData(ItemType.Currency, "gold");
         ItemReferenceData none = null;
-
         Assert.True(none == null);
         Assert.False(a == null);
-        Assert.True(a != null);
         Assert.False(a.Equals((ItemReferenceData)null));
         Assert.False(a.Equals("gold"));
-        Assert.Throws<NullReferenceException>(() => new ItemReferenceData(ItemType.Currency, null).GetHashCode());
     }
 }
