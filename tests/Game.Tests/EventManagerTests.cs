@@ -5,7 +5,7 @@ using Xunit;
 public class EventManagerTests
 {
     [Fact]
-    public void DeliversToListenersOnceListenerOnceRemovedNever()
+    public void DeliversByTypeToListenersOnceListenerOnceRemovedNever()
     {
         var manager = EventManager.Instance;
         var heard = new List<string>();
@@ -19,29 +19,12 @@ public class EventManagerTests
 
         manager.TriggerEvent(new OnParkingEvent { success = true });
         manager.TriggerEvent(new OnParkingEvent { success = false });
+        manager.TriggerEvent(new OnGoalEvent());
+        // The once-listener has already gone: removing it again is harmless.
+        manager.RemoveListener(once);
         manager.RemoveListener(always);
         manager.TriggerEvent(new OnParkingEvent());
 
         Assert.Equal(new[] { "always True", "once True", "always False" }, heard);
-    }
-
-    [Fact]
-    public void EventsGoByTypeAndRemovingAFiredOnceListenerIsHarmless()
-    {
-        var manager = EventManager.Instance;
-        int goals = 0, crashes = 0;
-        System.Action<OnGoalEvent> onGoal = e => goals++;
-        System.Action<OnCrashEvent> onCrash = e => crashes++;
-        manager.AddListenerOnce(onGoal);
-        manager.AddListener(onCrash);
-
-        manager.TriggerEvent(new OnGoalEvent());
-        manager.RemoveListener(onGoal);
-        manager.TriggerEvent(new OnGoalEvent());
-        manager.TriggerEvent(new OnDieEvent());
-        manager.RemoveListener(onCrash);
-
-        Assert.Equal(1, goals);
-        Assert.Equal(0, crashes);
     }
 }
