@@ -8,11 +8,15 @@ public class AvatarMissionItemModelTests
     public void FollowsItsMissionMessageProgressAndState()
     {
         var missions = GameStateManager.Instance.StateMsg.AvatarMissions;
-        var msg = new MissionMessage { MissionID = 1, CurrentValue = 3 };
+        var msg = new MissionMessage { MissionID = 1 };
         missions[1] = msg;
         try
         {
             var model = GameStateManager.Instance.GetAvatarMissionItem(1);
+            // An unstarted mission shows a tiny progress.
+            Assert.Equal(0.0001f, model.Progress);
+            Assert.Equal("0/10", model.CurrentProgressFormatDesc);
+            msg.CurrentValue = 3;
             var changed = new List<string>();
             model.PropertyChanged += (sender, name) => changed.Add(name);
 
@@ -38,14 +42,5 @@ public class AvatarMissionItemModelTests
             missions.Remove(1);
         }
         Assert.Null(GameStateManager.Instance.GetAvatarMissionItem(1));
-    }
-
-    [Fact]
-    public void AnUnstartedMissionShowsATinyProgress()
-    {
-        var model = new AvatarMissionItemModel(new MissionMessage { MissionID = 2 });
-
-        Assert.Equal(0.0001f, model.Progress);
-        Assert.Equal("0/2", model.CurrentProgressFormatDesc);
     }
 }
