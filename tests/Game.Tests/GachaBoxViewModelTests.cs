@@ -50,10 +50,15 @@ public class GachaBoxViewModelTests
             Assert.Equal(new[] { "1", "2", "4" }, gacha.GachaBoxList.Select(c => c.ItemID));
 
             var card = gacha.GachaBoxList[1];
+            // A card can be picked once its Start animation is over; picking it flips it.
             var spine = new Spine.AnimationState();
+            Assert.False(card.SelectCommand.CanExecute());
             card.SpineCallBack(spine.SetAnimation("Start", 0));
+            Assert.True(card.SelectCommand.CanExecute());
             card.SelectCommand.Execute();
-            card.SpineCallBack(spine.SetAnimation(card.SpineAnimationName, 0));
+            Assert.Equal("FanPai", card.SpineAnimationName);
+            card.SpineCallBack(spine.SetAnimation("FanPai", 0));
+            Assert.True(card.ShowDetail);
             Assert.Equal(110, player.Gold);
             Assert.Equal(GachaPanelState.WaitOpendDetail, gacha.CurrentPanelState);
             gacha.ShowAllGachaReward.Execute();
