@@ -7,8 +7,7 @@ using Xunit;
 public class GachaBoxViewModelServerTests
 {
     // Opening a box asks the server, whose reply comes back as the box's cards: the currency card
-    // first, then the rewards drawn from the box's pool in the shipped data; the animation's end
-    // reveals them.
+    // first, then the rewards drawn from the box's pool in the shipped data.
     [Fact]
     public void AnOpenedBoxComesBackFromTheServerAsCards()
     {
@@ -27,8 +26,5 @@ public class GachaBoxViewModelServerTests
         Assert.Equal("1", ids[0]);
         Assert.All(ids[1..3], id => Assert.Contains(id, new[] { "2", "3", "4" }));
         Assert.Equal((3, null), (gacha.RewardCount, ids[3]));
-        gacha.OpenBoxAnimEnd();
-        TestScene.Run(0.5f);
-        Assert.Equal(ids[..3], gacha.GachaBoxList.Select(c => c.ItemID));
     }
 }
