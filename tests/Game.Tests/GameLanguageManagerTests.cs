@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +13,7 @@ public class GameLanguageManagerTests
     [Fact]
     public void AppliesTheSavedLanguageAtStartAndSavesEachSwitch()
     {
-        Environment.SetEnvironmentVariable("GAME_PREFS_DIR", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-        Engine.Reset();
+        UiScene.FreshPrefs();
         Localization.Instance.Language = Language.ENU;
 
         var manager = StartManager();
