@@ -1,6 +1,6 @@
 // Stand-in for DOTween's Transform shortcuts (DG.Tweening): DOMoveZ, DOPath and DOLookAt.
-// DOPath runs straight through the given waypoints at constant speed over the duration (before
-// the ease) and reports each waypoint index as it is reached, 0 at the start.
+// DOPath runs straight from the target's position through the given waypoints at constant speed
+// over the duration (before the ease) and reports each waypoint's index as it is reached.
 using System;
 using UnityEngine;
 
@@ -26,13 +26,19 @@ namespace DG.Tweening
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType,
             PathMode pathMode, int resolution, Color gizmoColor)
         {
-            var wps = (Vector3[])path.Clone();
-            var at = new float[wps.Length];  // distance along the path of each waypoint
-            for (int i = 1; i < wps.Length; i++)
-                at[i] = at[i - 1] + Vector3.Distance(wps[i - 1], wps[i]);
+            // The path runs from where the target stands when the tween starts through the given
+            // waypoints; waypoint k of `path` is point k + 1 here.
+            var wps = new Vector3[path.Length + 1];
+            var at = new float[wps.Length];  // distance along the path of each point
             int reached = -1;
             Tweener tweener = null;
-            tweener = new Tweener(target, duration, () => { }, f =>
+            tweener = new Tweener(target, duration, () =>
+            {
+                wps[0] = target.position;
+                path.CopyTo(wps, 1);
+                for (int i = 1; i < wps.Length; i++)
+                    at[i] = at[i - 1] + Vector3.Distance(wps[i - 1], wps[i]);
+            }, f =>
             {
                 float d = f * at[wps.Length - 1];
                 int seg = 0;
@@ -40,7 +46,7 @@ namespace DG.Tweening
                     seg++;
                 float len = wps.Length > 1 ? at[seg + 1] - at[seg] : 0;
                 target.position = len > 0 ? Vector3.Lerp(wps[seg], wps[seg + 1], (d - at[seg]) / len) : wps[Math.Min(seg + 1, wps.Length - 1)];
-                while (reached + 1 < wps.Length && at[reached + 1] <= d && !tweener.killed)
+                while (reached + 2 < wps.Length && at[reached + 2] <= d && !tweener.killed)
                     tweener.onWaypointChange?.Invoke(++reached);
             });
             return tweener;

@@ -25,7 +25,7 @@ public class MyGroundManagerTests : IDisposable
         Drive.Level(1);
         var pieces = Pieces();
         var types = Enumerable.Repeat("VerticalStartRoad", 3).Append("VerticalRoad")
-            .Concat(new[] { "VerticalRoad", "SlopeUpRoad", "SlopeUpRoad", "RiverRoad", "VerticalRoad", "SlopeDownRoad", "SlopeDownRoad", "VerticalRoad", "Goal" })
+            .Concat(new[] { "VerticalRoad", "SlopeUpRoad", "SlopeUpRoad", "RiverRoad", "VerticalRoad", "VerticalRoad", "VerticalRoad", "SlopeDownRoad", "SlopeDownRoad", "VerticalRoad", "Goal" })
             .Concat(Enumerable.Repeat("VerticalRoad", 2)).Append("ParkingRoad").Concat(Enumerable.Repeat("VerticalRoad", 10));
         Assert.Equal(types, pieces.Select(p => p.roadType.ToString()));
         // The start pieces lie behind the origin; from the first piece on, each starts where the

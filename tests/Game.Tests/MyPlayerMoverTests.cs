@@ -26,8 +26,10 @@ public class MyPlayerMoverTests : IDisposable
         float z = car.transform.position.z;
         Drive.Hold(0.5f);
         Assert.Equal(0.75f, mover.CurrentSpeed, 0.02f);
-        // From 0.5 to 0.75 of full speed (20 units a second) in half a second.
-        Assert.Equal(z + 6.25f, car.transform.position.z, 0.3f);
+        // From 0.5 to 0.75 of full speed in half a second. Full speed is 20 units a second times
+        // 175 / 165: the path's 175 units (10 from the mission point to the first waypoint) take
+        // the time its waypoints' 165 would.
+        Assert.Equal(z + 6.25f * 175 / 165, car.transform.position.z, 0.3f);
 
         Drive.Release(0.5f);
         Assert.Equal(0.375f, mover.CurrentSpeed, 0.02f);
@@ -46,7 +48,7 @@ public class MyPlayerMoverTests : IDisposable
     {
         var car = Drive.Level(0);
         Drive.Start();
-        Drive.Hold(2.5f);
+        Drive.Hold(3);
         Assert.Equal(MyPlayerProvider.Mode.Goal, car.MyMode);
         Drive.Release(0);
         while (car.transform.position.z < 63) Drive.Run(Drive.Frame);
@@ -88,8 +90,8 @@ public class MyPlayerMoverTests : IDisposable
     {
         var car = Drive.Level(0);
         Drive.Start();
-        Drive.Run(36.9f);
-        Drive.Hold(2.5f);
+        Drive.Run(36.4f);
+        Drive.Hold(3);
         Assert.Equal(MyPlayerProvider.Mode.Goal, car.MyMode);
         Drive.Run(1.5f);
         Assert.Equal(MainMenuViewModel.GameFinishState.GameFailNoParking, MainMenuViewModel.Instance.CurGameFinishState);

@@ -104,7 +104,7 @@ public class MyPlayerProviderTests : IDisposable
     {
         var car = Drive.Level(1);
         Drive.Start();
-        Drive.Hold(2.3f);
+        Drive.Hold(2.8f);
         Assert.Equal(MyPlayerProvider.Mode.Flying, car.MyMode);
         Drive.Run(1.2f);
         Assert.Equal(MyPlayerProvider.Mode.Run, car.MyMode);
@@ -145,7 +145,7 @@ public class MyPlayerProviderTests : IDisposable
     {
         var car = Drive.Level(1);
         Drive.Start();
-        Drive.Hold(2);
+        Drive.Hold(2.5f);
         Drive.Release(0.5f);
         Assert.Equal(MyPlayerProvider.Mode.Flying, car.MyMode);
         Drive.Run(1);
@@ -162,7 +162,7 @@ public class MyPlayerProviderTests : IDisposable
         int vibrations = Handheld.vibrations;
         Drive.Start();
         // Stopped across the first car road's lane.
-        Drive.Hold(1);
+        Drive.Hold(1.5f);
         Drive.Release(1.5f);
         Assert.Equal(25, car.transform.position.z, 0);
         for (int i = 0; i < 20 && !crashed; i++) Drive.Run(0.5f);
