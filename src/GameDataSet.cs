@@ -6,9 +6,9 @@ using Gravity.ShootArrow;
 /// Plain singleton holding the game tables. Every table is read once, on first use of Instance,
 /// from Resources/Data through DataManager, and kept in dictionaries by the key callers look up
 /// (each key once per table).
-/// A lookup with an unknown key returns null. The gacha tables are in GameDataSet.Gacha.cs.
+/// A lookup with an unknown key returns null.
 /// </summary>
-public partial class GameDataSet
+public class GameDataSet
 {
     #region Paths
     const string CarShopPath = "CarShop";
@@ -20,6 +20,7 @@ public partial class GameDataSet
     const string KPIPath = "KPI";
     const string CurrencyItemPath = "CurrencyItem";
     const string LevelPath = "Level";
+    const string GachaBoxPath = "GachaBox";
     #endregion
 
     #region Tables
@@ -43,6 +44,8 @@ public partial class GameDataSet
     Dictionary<int, DailyMissionData> dailyMissionDictionary;
     Dictionary<KPIType, KPIConfig> kpiConfigDictionary;
     Dictionary<string, CurrencyItemData> currencyItemDictionary;
+    Dictionary<string, NewGachaBoxRarityConfig> gachaBoxRarityDictionary;
+    Dictionary<string, NewGachaBoxConfig> gachaBoxItemDictionary;
     #endregion
 
     static class Nested
@@ -76,10 +79,11 @@ public partial class GameDataSet
         kpiConfigDictionary = dataManager.Load<KPIContainer>(KPIPath).Configs.ToDictionary(item => item.Type);
         currencyItemDictionary = dataManager.Load<CurrencyItemContainer>(CurrencyItemPath).CurrencyItems.ToDictionary(item => item.ItemID);
         levelDataDictionary = dataManager.Load<LevelContainer>(LevelPath).LevelList.ToDictionary(item => item.LevelID);
-        LoadGachaBoxData(dataManager);
-    }
 
-    partial void LoadGachaBoxData(DataManager dataManager);
+        var gachaBoxData = dataManager.Load<GachaBoxDataContainer>(GachaBoxPath);
+        gachaBoxRarityDictionary = gachaBoxData.RarityItems.ToDictionary(item => item.ItemID);
+        gachaBoxItemDictionary = gachaBoxData.GachaBoxRewardItems.ToDictionary(item => item.ItemID);
+    }
 
     #region Lookups
     public CarShopItem GetCarShopItem(string carId)
@@ -137,6 +141,20 @@ public partial class GameDataSet
     public LevelData GetLevelData(int levelID)
     {
         return levelDataDictionary.GetValueOrDefault(levelID);
+    }
+
+    public NewGachaBoxRarityConfig GetGachaBoxRarityItemData(string id)
+    {
+        return gachaBoxRarityDictionary.GetValueOrDefault(id);
+    }
+
+    /// <summary>
+    /// Returns the shared row, not a copy: "0" is the diamond row and "1" the other currency
+    /// row, whose Count the gacha panel writes before showing it.
+    /// </summary>
+    public NewGachaBoxConfig GetGachaBoxItemData(string id)
+    {
+        return gachaBoxItemDictionary.GetValueOrDefault(id);
     }
     #endregion
 }
