@@ -5,10 +5,9 @@ using UnityEngine;
 /// <summary>
 /// Plain singleton: the offline server for the garage and the gacha rewards. Each call changes the
 /// local profile (PlayerCharacter, BagManager) at once and answers through the matching
-/// ClientService reply event, as a server reply would. The gacha reward is in
-/// LocalServerService.Gacha.cs.
+/// ClientService reply event, as a server reply would.
 /// </summary>
-public partial class LocalServerService
+public class LocalServerService
 {
     static class Nested
     {
@@ -70,5 +69,32 @@ public partial class LocalServerService
         playerMsg.CarModelSkinIndex = skinIndex;
         ClientService.Instance.RaiseRelaySelectedCarSkinEvent(ModifyResult.Success);
         EventManager.Instance.TriggerEvent(new OnChangeCarModelEvent());
+    }
+
+    /// <summary>
+    /// Grants a currency reward: Count of the row's currency is added to the profile. Rewards of
+    /// other item kinds are not held by this profile and are refused.
+    /// </summary>
+    public void AddByNewGachaBoxConfig(NewGachaBoxConfig config)
+    {
+        var currencyItem = config.ItemRef.ItemType == ItemType.Currency
+            ? GameDataSet.Instance.GetCurrencyItemData(config.ItemRef.ItemID)
+            : null;
+        var playerMsg = PlayerCharacter.Instance.PlayerMsg;
+        if (currencyItem != null && currencyItem.CurrencyType == CurrencyType.Gold)
+        {
+            playerMsg.Gold += config.Count;
+        }
+        else if (currencyItem != null && currencyItem.CurrencyType == CurrencyType.Diamond)
+        {
+            playerMsg.Diamond += config.Count;
+        }
+        else
+        {
+            Debug.LogWarningFormat("AddByNewGachaBoxConfig refused: {0}", config.ItemRef);
+            ClientService.Instance.RaiseReplyModifyMoneyEvent(ModifyResult.Failed);
+            return;
+        }
+        ClientService.Instance.RaiseReplyModifyMoneyEvent(ModifyResult.Success);
     }
 }
