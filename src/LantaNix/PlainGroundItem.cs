@@ -7,9 +7,5 @@ namespace LantaNix
     /// </summary>
     public class PlainGroundItem : GroundItem
     {
-        public override void Build(GroundItem pre)
-        {
-            base.Build(pre);
-        }
     }
 }
