@@ -9,11 +9,11 @@ namespace Gravity
     /// </summary>
     public class MessageCodec
     {
-        private readonly NetClient client;
-
+        /// <summary>
+        /// The client the messages go out on; this form needs nothing from it.
+        /// </summary>
         public MessageCodec(NetClient client)
         {
-            this.client = client;
         }
 
         public void EncodeMessage(NetOutgoingMessage msg)
