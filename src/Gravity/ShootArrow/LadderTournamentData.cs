@@ -1,21 +1,18 @@
 namespace Gravity.ShootArrow
 {
     /// <summary>
-    /// Rows of LadderTournamentContainer. Nothing reads the ladder tables yet, so the rows hold
-    /// only their group.
+    /// Rows of LadderTournamentContainer. Nothing reads the ladder tables yet, so the rows carry
+    /// nothing.
     /// </summary>
     public class LadderGroupData
     {
-        public LadderTournamentGroup Group;
     }
 
     public class LadderRewardData
     {
-        public LadderTournamentGroup Group;
     }
 
     public class LadderMissionData
     {
-        public LadderTournamentGroup Group;
     }
 }

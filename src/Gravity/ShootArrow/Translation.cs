@@ -12,20 +12,14 @@ namespace Gravity.ShootArrow
     }
 
     /// <summary>
-    /// Row of TranslationKeyContainer: a text key and the number it stands for.
+    /// Rows of TranslationKeyContainer and TranslationValueContainer. Localization reads the
+    /// language tables only, so these rows carry nothing.
     /// </summary>
     public class TranslationKey
     {
-        public string Key;
-        public int ID;
     }
 
-    /// <summary>
-    /// Row of TranslationValueContainer: the text for a number in one language.
-    /// </summary>
     public class TranslationValue
     {
-        public int ID;
-        public string Text;
     }
 }
