@@ -42,7 +42,7 @@ namespace UnityEngine
                 RunStarts();
                 ForEachBehaviour("Update");
                 // Coroutines go on while their behaviour is disabled, as in Unity; an inactive object stops them.
-                foreach (var c in LiveComponents()) if (c is MonoBehaviour mb && mb.coroutines.Count > 0 && mb.go.activeInHierarchy) mb.RunCoroutines();
+                foreach (var mb in LiveComponents().OfType<MonoBehaviour>()) if (mb.coroutines.Count > 0) mb.RunCoroutines();
                 foreach (var c in LiveComponents()) c.Tick(Time.deltaTime);
                 TweenStep?.Invoke(Time.deltaTime);
                 ForEachBehaviour("LateUpdate");
@@ -83,26 +83,24 @@ namespace UnityEngine
             Resetting?.Invoke();
         }
 
+        // Components on active objects, each checked when it is reached, since a script run
+        // before it may have destroyed, disabled or deactivated it.
         static IEnumerable<Component> LiveComponents()
         {
             foreach (var go in sceneObjects.ToArray())
-                if (!go.destroyed && go.activeInHierarchy)
-                    foreach (var c in go.components.ToArray())
-                        if (!c.destroyed) yield return c;
+                foreach (var c in go.components.ToArray())
+                    if (!c.destroyed && go.activeInHierarchy) yield return c;
         }
 
         static IEnumerable<MonoBehaviour> LiveBehaviours()
         {
-            foreach (var go in sceneObjects.ToArray())
-                if (!go.destroyed && go.activeInHierarchy)
-                    foreach (var c in go.components.ToArray())
-                        if (c is MonoBehaviour mb && !mb.destroyed && mb.enabled && mb.awoken) yield return mb;
+            return LiveComponents().OfType<MonoBehaviour>().Where(mb => mb.enabled && mb.awoken);
         }
 
         static void RunStarts()
         {
             foreach (var mb in LiveBehaviours())
-                if (!mb.started && mb.enabled && mb.go.activeInHierarchy)
+                if (!mb.started)
                 {
                     mb.started = true;
                     Send(mb, "Start");
@@ -112,7 +110,7 @@ namespace UnityEngine
         static void ForEachBehaviour(string message)
         {
             foreach (var mb in LiveBehaviours())
-                if (mb.started && !mb.destroyed && mb.enabled && mb.go.activeInHierarchy) Send(mb, message);
+                if (mb.started) Send(mb, message);
         }
 
         // Sends a message to every live behaviour (OnApplicationPause and the like).
