@@ -14,9 +14,9 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        public static GameObject Clone(GameObject original, Dictionary<Object, Object> map = null)
+        public static GameObject Clone(GameObject original)
         {
-            map = map ?? new Dictionary<Object, Object>();
+            var map = new Dictionary<Object, Object>();
             var root = CopyTree(original, null, map);
             root.name = original.name + "(Clone)";
             foreach (var pair in map.ToArray())

@@ -1,8 +1,6 @@
 // Stands in for the Unity engine: UnityEngine.Object, the root of every engine object.
 // A destroyed object compares equal to null and converts to false.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -34,18 +32,10 @@ namespace UnityEngine
             Engine.QueueDestroy(obj);
         }
 
+        // Scripts copy GameObjects only (prefabs and templates).
         public static T Instantiate<T>(T original) where T : Object
         {
-            if (original is GameObject go) return (T)(Object)Cloner.Clone(go);
-            if (original is Component c)
-            {
-                var map = new Dictionary<Object, Object>();
-                var clone = Cloner.Clone(c.gameObject, map);
-                return (T)map[c];
-            }
-            var asset = (Object)((Object)original).MemberwiseClone();
-            asset.destroyed = false;
-            return (T)asset;
+            return (T)(Object)Cloner.Clone((GameObject)(Object)original);
         }
 
         public static Object FindObjectOfType(Type type)
@@ -53,7 +43,6 @@ namespace UnityEngine
             foreach (var go in Engine.sceneObjects.ToArray())
             {
                 if (go.destroyed || !go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) return go;
                 foreach (var c in go.components)
                     if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             }
