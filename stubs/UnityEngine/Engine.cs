@@ -79,7 +79,6 @@ namespace UnityEngine
             RenderSettings.fogColor = Color.gray;
             AudioListener.pause = false;
             Graphics.screen.drawnWith = null;
-            Graphics.screen.blits = 0;
             Resetting?.Invoke();
         }
 

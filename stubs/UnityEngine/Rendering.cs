@@ -1,8 +1,8 @@
 // Stands in for the Unity engine: cameras, shaders, materials, textures, renderers, lightmaps and
 // particles. Nothing is drawn; each keeps the state scripts set so it can be read back.
 // After each frame every enabled Camera "renders": its object's scripts get
-// OnRenderImage(source, destination), destination being the camera's targetTexture (null: the
-// screen), and Graphics.Blit notes on the destination which material drew it.
+// OnRenderImage(source, destination), destination being null (the screen), and Graphics.Blit
+// notes on the destination which material drew it.
 // Camera.main is the first enabled camera tagged "MainCamera".
 using System;
 using System.Collections.Generic;
@@ -12,10 +12,10 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
+        // Unity's defaults: an orthographic half-height of 5 units, a perspective field of view of 60 degrees.
+        const float OrthographicSize = 5, FieldOfView = 60;
         [SerializeField] Color m_BackgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
         [SerializeField] bool m_Orthographic;
-        [SerializeField] float m_OrthographicSize = 5, m_FieldOfView = 60;
-        [SerializeField] RenderTexture m_TargetTexture;
         RenderTexture frame;
 
         public static Camera main
@@ -31,14 +31,11 @@ namespace UnityEngine
 
         public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-        public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
 
         // Half the view's height and width at distance z in front of the camera.
         void HalfView(float z, out float hw, out float hh)
         {
-            hh = m_Orthographic ? m_OrthographicSize : z * MathF.Tan(m_FieldOfView * Mathf.Deg2Rad / 2);
+            hh = m_Orthographic ? OrthographicSize : z * MathF.Tan(FieldOfView * Mathf.Deg2Rad / 2);
             hw = hh * Screen.width / Screen.height;
         }
 
@@ -63,8 +60,8 @@ namespace UnityEngine
             frame = frame ?? new RenderTexture(Screen.width, Screen.height, 24);
             bool effect = false;
             foreach (var c in go.components.ToArray())
-                if (c is MonoBehaviour mb && mb.enabled && mb.awoken && Engine.Send(mb, "OnRenderImage", frame, m_TargetTexture)) effect = true;
-            if (!effect) Graphics.Blit(frame, m_TargetTexture);
+                if (c is MonoBehaviour mb && mb.enabled && mb.awoken && Engine.Send(mb, "OnRenderImage", frame, null)) effect = true;
+            if (!effect) Graphics.Blit(frame, null);
         }
     }
 
@@ -97,7 +94,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public Material(Shader shader) { this.shader = shader; name = shader?.name; }
-        public Shader shader { get; set; }
+        public Shader shader { get; }
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { return floats.TryGetValue(name, out var v) ? v : 0; }
     }
@@ -110,7 +107,6 @@ namespace UnityEngine
     public class RenderTexture : Object
     {
         internal Material drawnWith;
-        internal int blits;
         public RenderTexture(int width, int height, int depth) { }
     }
 
@@ -122,9 +118,7 @@ namespace UnityEngine
 
         public static void Blit(RenderTexture source, RenderTexture dest, Material mat)
         {
-            var target = dest ?? screen;
-            target.drawnWith = mat;
-            target.blits++;
+            (dest ?? screen).drawnWith = mat;
         }
     }
 
