@@ -16,7 +16,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public bool CompareTag(string tag) { return go.CompareTag(tag); }
 
         // Per-frame engine work of built-in components: Tick after the coroutines, Render after the destroys.
         internal virtual void Tick(float dt) { }

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal bool activeSelfRaw = true;
         Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, false) { }
 
         internal GameObject(string name, bool asset, bool rect)

@@ -17,7 +17,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
         public TouchPhase phase { get; internal set; }
     }
@@ -76,7 +75,7 @@ namespace UnityEngine
                 f.phase = !f.seen ? TouchPhase.Began : f.lifted ? TouchPhase.Ended : f.pos != f.lastPos ? TouchPhase.Moved : TouchPhase.Stationary;
                 f.seen = true;
             }
-            current = fingers.Select(f => new Touch { fingerId = f.id, position = f.pos, phase = f.phase }).ToArray();
+            current = fingers.Select(f => new Touch { position = f.pos, phase = f.phase }).ToArray();
             Take(lastKeys, frameKeys, keys);
             Take(lastMouse, frameMouse, mouse);
             Take(null, frameButtons, buttons);
