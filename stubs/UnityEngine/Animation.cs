@@ -81,10 +81,7 @@ namespace UnityEngine
 
         void Fire(AnimationEvent e)
         {
-            bool received = false;
-            foreach (var c in go.components.ToArray())
-                if (c is MonoBehaviour mb && Engine.Send(mb, e.functionName, e.stringParameter)) received = true;
-            if (!received) Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver!");
+            if (!go.Receive(e.functionName, e.stringParameter)) Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver!");
         }
     }
 

@@ -119,10 +119,16 @@ namespace UnityEngine
         // Calls the named method on every MonoBehaviour of this object; an error when none has it.
         public void SendMessage(string methodName)
         {
+            if (!Receive(methodName)) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        // Calls the named method with args on every MonoBehaviour of this object; false when none has it.
+        internal bool Receive(string methodName, params object[] args)
+        {
             bool received = false;
             foreach (var c in components.ToArray())
-                if (c is MonoBehaviour mb && Engine.Send(mb, methodName)) received = true;
-            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                if (c is MonoBehaviour mb && Engine.Send(mb, methodName, args)) received = true;
+            return received;
         }
     }
 }
