@@ -78,7 +78,8 @@ namespace UnityEngine
         [SerializeField] float m_Mass = 1;
         internal Vector3 velocity, force;
 
-        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
+        // A kinematic body is not simulated: it keeps no velocity into its next flight.
+        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; if (value) velocity = force = Vector3.zero; } }
         public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
         public RigidbodyConstraints constraints { get { return m_Constraints; } set { m_Constraints = value; } }
 
