@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The in-game menu: the level's mission and content, which parking spot is left, and the level
-/// countdown. When the countdown runs out the run stops and fails for want of parking.
+/// countdown. When the countdown runs out while the car still drives, the run stops and fails
+/// for want of parking.
 /// </summary>
 public class MainMenuViewModel : BindableMonoBehaviour
 {
@@ -160,6 +161,12 @@ public class MainMenuViewModel : BindableMonoBehaviour
             CountDownTime--;
         }
         countDownTask = null;
+        // A car parking, parked or dead has ended its run already.
+        var mode = MyPlayerProvider.Instance.MyMode;
+        if (mode == MyPlayerProvider.Mode.Parking || mode == MyPlayerProvider.Mode.ParkOver || mode == MyPlayerProvider.Mode.Die)
+        {
+            yield break;
+        }
         CurGameFinishState = GameFinishState.GameFailNoParking;
         MyPlayerProvider.Instance.OnCountDownOver();
     }

@@ -4,7 +4,7 @@
 //     always ends in the listener's OnPurchaseFailed (unpaid); nothing is ever restored. Prices are the
 //     product table's default prices in CNY. Rating, forum, restore and exit are only logged; there is
 //     no recorder, so StartRecord and StopRecording report failure.
-//   Ads: no ad is ready until the host or a test calls ReadyAd(adSceneID, end); end says how that ad
+//   Ads: no ad is ready until a test calls ReadyAd(adSceneID, end); end says how that ad
 //     will end. OpenAds uses the ad up and, at the next frame (UnityEngine.Engine.TweenStep), raises
 //     the results in the SDK's order: Watched: open result 0, the ad coins of a rewarded video, then
 //     the Closed status (9); Skipped: open result 9, then Closed; Failed (or an ad not ready): open

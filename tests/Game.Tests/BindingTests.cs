@@ -26,6 +26,7 @@ public class PanelModel : BindableObject
     public AnimatorTrigger Trigger { get { return trigger; } set { SetProperty(ref trigger, value); } }
     public Spine.AnimationState.TrackEntryDelegate Complete { get { return complete; } set { SetProperty(ref complete, value); } }
     public ObservableList<PanelModel> Items { get; } = new ObservableList<PanelModel>();
+    public ObservableDictionary<string, PanelModel> Entries { get; } = new ObservableDictionary<string, PanelModel>();
 
     // Changes the title without raising PropertyChanged.
     public void SetTitleSilently(string value) { title = value; }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Gravity.DataBinding;
 using UnityEngine;
@@ -15,13 +16,13 @@ public class CollectionFlyBinderTests
         }).ToArray();
     }
 
-    static Transform AddBinder(GameObject panel, GameObject template, Transform[] slots, bool useQueue, bool usePool)
+    static Transform AddBinder(GameObject panel, GameObject template, Transform[] slots, bool useQueue, bool usePool, string collectionPath = "Items")
     {
         var container = new GameObject("Container").transform;
         TestScene.Build("Fly", go =>
         {
             var binder = go.AddComponent<CollectionFlyBinder>();
-            binder.collectionPath = "Items";
+            binder.collectionPath = collectionPath;
             binder.flyConfig = slots;
             binder.viewTemplate = template.GetComponent<CollectionFlyItem>();
             binder.container = container;
@@ -106,6 +107,23 @@ public class CollectionFlyBinderTests
         model.Items.Add(c);
         Assert.Same(c, viewB.GetComponent<DataContext>().Source);
         Assert.Equal(2, container.childCount);
+    }
+
+    [Fact]
+    public void ADictionaryValueReplacedShowsInItsKeysView()
+    {
+        Engine.Reset();
+        var model = new PanelModel();
+        var panel = TestScene.Build("Panel", go => go.AddComponent<DataContext>().Source = model);
+        var container = AddBinder(panel, Template(), Slots(0), false, false, "Entries");
+        Engine.Step(0.05f);
+
+        model.Entries.Add("a", new PanelModel());
+        model.Entries.Add("b", new PanelModel());
+        var replacement = new PanelModel();
+        model.Entries["b"] = replacement;
+        Assert.Equal(2, container.childCount);
+        Assert.Equal(new KeyValuePair<string, PanelModel>("b", replacement), View(container, 1).GetComponent<DataContext>().Source);
     }
 
     [Fact]

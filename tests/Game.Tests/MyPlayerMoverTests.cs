@@ -66,6 +66,10 @@ public class MyPlayerMoverTests : IDisposable
         Assert.Equal(MyPlayerProvider.Mode.ParkOver, car.MyMode);
         Assert.True(Drive.Events.OfType<OnParkingEvent>().Single().success);
         Assert.Equal(right ? 4 : -4, car.transform.position.x, 0.01f);
+        // The countdown running out after parking fails nothing.
+        Drive.Run(36);
+        Assert.Equal(0, MainMenuViewModel.Instance.CountDownTime);
+        Assert.Equal(MainMenuViewModel.GameFinishState.None, MainMenuViewModel.Instance.CurGameFinishState);
     }
 
     [Fact]

@@ -169,6 +169,10 @@ public class MyPlayerProviderTests : IDisposable
         Assert.True(crashed);
         Assert.Equal(MyPlayerProvider.Mode.Die, car.MyMode);
         Assert.Equal(vibrations + 1, Handheld.vibrations);
+        // The countdown running out after the crash fails nothing and throws nothing.
+        Assert.Empty(TestScene.Logged(() => Drive.Run(50)));
+        Assert.Equal(0, MainMenuViewModel.Instance.CountDownTime);
+        Assert.Equal(MainMenuViewModel.GameFinishState.None, MainMenuViewModel.Instance.CurGameFinishState);
         // The stopped road and the pooled cars go quietly with the scene.
         Assert.Empty(TestScene.Logged(Engine.Reset));
     }

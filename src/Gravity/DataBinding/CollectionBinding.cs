@@ -89,11 +89,13 @@ namespace Gravity.DataBinding
                     RemoveViews(e.OldItems, e.OldStartingIndex);
                     break;
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Replace:
-                    // The views stay; they show the new items.
+                    // The views stay; they show the new items. A replace without a position looks
+                    // each old item up.
                     for (int i = 0; i < e.NewItems.Count; i++)
                     {
-                        items[e.NewStartingIndex + i] = e.NewItems[i];
-                        SetItem(views[e.NewStartingIndex + i], e.NewItems[i]);
+                        int at = e.NewStartingIndex < 0 ? items.IndexOf(e.OldItems[i]) : e.NewStartingIndex + i;
+                        items[at] = e.NewItems[i];
+                        SetItem(views[at], e.NewItems[i]);
                     }
                     break;
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Move:
