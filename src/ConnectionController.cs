@@ -27,7 +27,8 @@ public class ConnectionController : MonoBehaviour
     /// </summary>
     public float connectTimeout = 5f;
     /// <summary>
-    /// With 3, attempts run at counter 0, 1 and 2, and the third timeout raises ReconnectionFailed.
+    /// With 3, attempts run at counter 0, 1 and 2, and the third timeout or drop raises
+    /// ReconnectionFailed.
     /// </summary>
     public int connectRetry = 3;
 
@@ -306,6 +307,8 @@ public class ConnectionController : MonoBehaviour
     void OnDisconnected()
     {
         logger.Info("OnDisconnected");
+        // A drop during a reconnect attempt ends that attempt, as its timeout would.
+        bool attemptFailed = currentState == NetworkState.Reconnecting;
         currentState = NetworkState.Disconnected;
 
         if (Disconnected != null)
@@ -313,7 +316,12 @@ public class ConnectionController : MonoBehaviour
             Disconnected();
         }
 
-        if (RetryConnection)
+        if (attemptFailed)
+        {
+            StopTimeout();
+            OnReconnectionTimeout();
+        }
+        else if (RetryConnection)
         {
             // Each new drop gets the full connectRetry attempts.
             counter = 0;
@@ -366,12 +374,13 @@ public class ConnectionController : MonoBehaviour
     #region [USE COROUTINE]
 
     /// <summary>
-    /// An already running timeout is only logged and then replaced by the new one.
+    /// An already running timeout is logged, stopped and replaced by the new one.
     /// </summary>
     void StartTimeout(Action action)
     {
         if (timeoutTask != null) {
             logger.Error("Task is already started");
+            StopTimeout();
         }
 
         timeoutTask = TimeService.Instance.CreateScheduledAction(action, TimeSpan.FromSeconds(connectTimeout));

@@ -46,15 +46,15 @@ public class VIAnalyticsProvider : IAnalyticsProvider
 
             dic = new Dictionary<string, string>();
 
-            // Only public instance fields are sent, not properties. Each value goes through
-            // ToString, so a null field value throws here.
+            // Only public instance fields are sent, not properties. A null field value is sent
+            // as an empty string.
             FieldInfo[] fis = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
             foreach (var fi in fis)
             {
                 Type ft = fi.FieldType;
 
                 string fieldName = fi.Name;
-                string fieldStr = fi.GetValue(obj).ToString();
+                string fieldStr = Convert.ToString(fi.GetValue(obj));
 
                 if (ft.IsEnum)
                 {

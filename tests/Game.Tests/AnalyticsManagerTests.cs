@@ -13,6 +13,11 @@ public class AnalyticsManagerTests
         public Stage stage;
     }
 
+    public class Claim
+    {
+        public string item;
+    }
+
     static string Sent()
     {
         return string.Join(" | ", WBServiceProvider.Instance.SentEvents.Select(e =>
@@ -61,6 +66,7 @@ public class AnalyticsManagerTests
         provider.SendEvent(new LevelEnd { level = 4, stage = Stage.Road });
         provider.SendEvent(Stage.Garage);
         provider.SendEvent("Start");
-        Assert.Equal("LevelEnd: level=4, stage=Road | Garage | Start", Sent());
+        provider.SendEvent(new Claim());
+        Assert.Equal("LevelEnd: level=4, stage=Road | Garage | Start | Claim: item=", Sent());
     }
 }

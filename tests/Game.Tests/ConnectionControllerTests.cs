@@ -1,6 +1,9 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Gravity.ShootArrow;
 using UnityEngine;
 using Xunit;
@@ -73,16 +76,35 @@ public class ConnectionControllerTests
         net.Controller.ConnectionTimeout += () => timeouts++;
         net.Controller.Connected += () => connected++;
         Assert.True(net.Controller.Connect());
+        TestScene.Run(0.3f);
+        // A second attempt replaces the first one's timeout.
+        Assert.True(net.Controller.Connect());
         Assert.True(NetScene.Until(() => timeouts == 1));
-        Assert.InRange(Time.realtimeSinceStartup, 0.5f, 0.55f);
+        Assert.InRange(Time.realtimeSinceStartup, 0.8f, 0.85f);
         Assert.Equal((0, State.Disconnected), (connected, net.Controller.CurrentState));
     }
 
-    [Fact]
-    public void ADroppedConnectionIsRetriedConnectRetryTimesThenFails()
+    [Theory, InlineData(false), InlineData(true)]
+    public void ADroppedConnectionIsRetriedConnectRetryTimesThenFails(bool attemptsDrop)
     {
         using var net = new NetScene();
         net.Connect();
+        // Either nothing answers, or a listener takes each attempt and drops it before its timeout.
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        if (attemptsDrop)
+        {
+            net.Controller.connectTimeout = 60f;
+            listener.Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER_PORT", ((IPEndPoint)listener.LocalEndpoint).Port.ToString());
+            Task.Run(async () =>
+            {
+                for (; ; )
+                {
+                    var attempt = await listener.AcceptTcpClientAsync();
+                    _ = Task.Delay(100).ContinueWith(_ => attempt.Close());
+                }
+            });
+        }
         int disconnected = 0, failed = 0;
         net.Controller.Disconnected += () => disconnected++;
         net.Controller.ReconnectionFailed += () => failed++;
@@ -91,8 +113,9 @@ public class ConnectionControllerTests
             net.Server.Stop();
             Assert.True(NetScene.Until(() => failed == 1));
         });
+        listener.Stop();
         Assert.Equal(3, Regex.Matches(log, "DoReconnection").Count);
-        Assert.Equal(1, disconnected);
+        Assert.Equal(attemptsDrop ? 4 : 1, disconnected);
     }
 
     [Theory, InlineData(false), InlineData(true)]
