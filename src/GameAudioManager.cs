@@ -172,6 +172,8 @@ public class GameAudioManager : BindableMonoBehaviour
         // Clearing the instance makes the Instance getter search the scene again after this
         // manager is disabled.
         instance = null;
+        // An inactive object stops a music fade before its end callback, so it is not pending.
+        pendingBgm = null;
     }
 
     private void OnDestroy()
@@ -747,13 +749,13 @@ public class GameAudioManager : BindableMonoBehaviour
     }
 
     /// <summary>
-    /// Skipped entirely while music is muted. Both names must be child sources, or nothing happens.
+    /// Instant while music is muted. Both names must be child sources, or nothing happens.
     /// </summary>
     public void FadeAudio(float duration, string source, string dest)
     {
         if (isSoundMute)
         {
-            return;
+            duration = 0f;
         }
 
         List<MultipleAudioUnit> sourceAudioUnit = null;
@@ -937,7 +939,7 @@ public class GameAudioManager : BindableMonoBehaviour
     // For sfx that are played during OnApplicationPause. For example UI sfx that play on back button
     public void PlayAudioIgnorePause(string audioName, bool isBgm = false)
     {
-        if (isSoundMute)
+        if (isBgm && isSoundMute)
         {
             return;
         }
@@ -1026,15 +1028,11 @@ public class GameAudioManager : BindableMonoBehaviour
 
     /// <summary>
     /// Without force, a sound that is still playing is left alone, so only force stops a running
-    /// loop. Nothing is done while music is muted.
+    /// loop.
     /// </summary>
     public void StopSingleLoopAudio(string audioName, bool force = false)
     {
         if (string.IsNullOrEmpty(audioName))
-        {
-            return;
-        }
-        if (isSoundMute)
         {
             return;
         }
@@ -1121,7 +1119,7 @@ public class GameAudioManager : BindableMonoBehaviour
         {
             return;
         }
-        if (isSoundMute)
+        if (isBgm && isSoundMute)
         {
             return;
         }
@@ -1145,8 +1143,8 @@ public class GameAudioManager : BindableMonoBehaviour
                     return;
                 }
                 var template = units[0];
-                // The copy gets only the clip from the template. Its mute, loop and other settings
-                // come from baseAudioPrefab.
+                // The copy gets only the clip from the template and its mute from the switch. Its
+                // loop and other settings come from baseAudioPrefab.
                 GameObject baseAudioObj = Instantiate(baseAudioPrefab);
                 baseAudioObj.transform.SetParent(template.audio.transform, false);
                 baseAudioObj.name = audioName;
@@ -1156,6 +1154,7 @@ public class GameAudioManager : BindableMonoBehaviour
                     audio = baseAudioObj.GetComponent<AudioSource>(),
                 };
                 newUnit.audio.clip = template.audio.clip;
+                newUnit.audio.mute = isBgm ? isSoundMute : isEffectMute;
                 unit = newUnit;
                 mutipleAudioDictionary[audioName].Add(newUnit);
             }

@@ -34,13 +34,17 @@ public class GameSettingViewModel : BindableMonoBehaviour
         get { return soundSwitch; }
         set
         {
-            // Saves only when SetProperty reports a change. The effect and vibration setters save
-            // on every assignment.
+            // Saves only when SetProperty reports a change, but always drives GameAudioManager. The
+            // effect and vibration setters save on every assignment.
             if (SetProperty(ref soundSwitch, value, SoundSwitchString))
             {
                 PlayerPrefsSetBool(SoundSwitchString, value);
                 PlayerPrefs.Save();
                 SettingConfig = true;
+            }
+            if (GameAudioManager.Instance)
+            {
+                GameAudioManager.Instance.SetSoundSwitch(value);
             }
         }
     }
@@ -52,12 +56,11 @@ public class GameSettingViewModel : BindableMonoBehaviour
         set
         {
             SetProperty(ref effectSwitch, value, EffectSwitchString);
-            // Drives both the effect and sound switches of GameAudioManager. If no instance exists
-            // yet, only the stored value changes.
+            // Drives the effect switch of GameAudioManager, as SoundSwitch drives its sound switch.
+            // If no instance exists yet, only the stored value changes.
             if (GameAudioManager.Instance)
             {
                 GameAudioManager.Instance.SetEffectSwitch(value);
-                GameAudioManager.Instance.SetSoundSwitch(value);
             }
             PlayerPrefsSetBool(EffectSwitchString, value);
             PlayerPrefs.Save();

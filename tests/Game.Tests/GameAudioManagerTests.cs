@@ -79,7 +79,7 @@ public class GameAudioManagerTests
     public void MutesAndSetsVolumesBySwitchAndRestoresAfterAnAd()
     {
         UiScene.FreshPrefs();
-        var audio = UiScene.Audio(10f, "Bgm", "Hit");
+        var audio = UiScene.Audio(10f, "Bgm", "Hit", "Bgm2");
         Engine.Step(0.02f);
         AudioSource bgm = audio.Sound("Bgm"), hit = audio.Sound("Hit");
         audio.PlaySingleLoopAudio("Bgm", true);
@@ -97,9 +97,20 @@ public class GameAudioManagerTests
         audio.ADOpenAllAudio();
         Assert.True(bgm.mute);
         Assert.False(hit.mute);
+        // With music off, effects still play and stop, and new music takes over at once.
+        audio.PlaySingleLoopAudio("Hit");
+        audio.StopSingleLoopAudio("Hit", true);
+        Assert.False(hit.isPlaying);
+        audio.PlayMultipleAudio("Hit", null);
+        Assert.True(hit.isPlaying);
+        audio.bgms = new List<AudioSource> { audio.Sound("Bgm2") };
+        audio.PlayBgm();
+        Assert.True(audio.Sound("Bgm2").isPlaying && !bgm.isPlaying);
         audio.EffectSwitchCommand.Execute();
         Assert.True(hit.mute);
         Assert.Equal(0, PlayerPrefs.GetInt("EffectSwitch"));
+        audio.PlayMultipleAudio("Hit", null);
+        Assert.True(hit.transform.GetChild(0).GetComponent<AudioSource>().mute);
     }
 
     [Fact]
