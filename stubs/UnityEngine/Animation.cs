@@ -14,9 +14,10 @@ namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+        public AnimationEvent[] events { get { return eventList.ToArray(); } }
         public float length { get; set; }
-        public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+        public void AddEvent(AnimationEvent evt) { eventList.Add(evt); }
     }
 
     public class AnimationEvent
@@ -68,7 +69,7 @@ namespace UnityEngine
             if (clip == null) clip = m_Controller?.animationClips.FirstOrDefault();
             if (clip == null || clip.length <= 0 || delta == 0) return;
             float from = clipTime, to = clipTime + delta, len = clip.length;
-            foreach (var e in clip.events.ToArray())
+            foreach (var e in clip.events)
             {
                 // Every loop position of the event (e.time + k * len) strictly passed in (from, to].
                 float lo = Math.Min(from, to), hi = Math.Max(from, to);

@@ -16,6 +16,8 @@ public class AnimatorBinderTests
         };
         var clip = new AnimationClip { name = "Open", length = 5f };
         var panel = TestScene.Build("Panel", go => go.AddComponent<DataContext>().Source = model);
+        // Two objects share the clip: each gets every event once.
+        for (int i = 0; i < 2; i++)
         TestScene.Build("Animated", go =>
         {
             go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController(clip);
@@ -33,11 +35,11 @@ public class AnimatorBinderTests
         Engine.Step(0.9f);
         Assert.Equal(0, ex);
         Engine.Step(0.2f);
-        Assert.Equal(1, ex);
+        Assert.Equal(2, ex);
         Engine.Step(3.7f);
         Assert.Equal(0, plain);
         Engine.Step(0.2f);
-        Assert.Equal(1, plain);
+        Assert.Equal(2, plain);
     }
 
     [Fact]

@@ -16,7 +16,7 @@ public class CollectionFlyBinderTests
         }).ToArray();
     }
 
-    static Transform AddBinder(GameObject panel, GameObject template, Transform[] slots, bool useQueue, bool usePool, string collectionPath = "Items")
+    static Transform AddBinder(GameObject panel, GameObject template, Transform[] slots, bool useQueue, bool usePool, string collectionPath = "Items", bool layout = false)
     {
         var container = new GameObject("Container").transform;
         TestScene.Build("Fly", go =>
@@ -28,6 +28,7 @@ public class CollectionFlyBinderTests
             binder.container = container;
             binder.useQueue = useQueue;
             binder.usePool = usePool;
+            if (layout) binder.layoutGroup = go.AddComponent<UnityEngine.UI.LayoutGroup>();
         }, panel.transform);
         return container;
     }
@@ -46,17 +47,25 @@ public class CollectionFlyBinderTests
         return container.GetChild(index).gameObject;
     }
 
-    [Fact]
-    public void MakesAViewPerItemAndFliesThemOneByOneOrAllAtOnce()
+    // A panel whose Items fly one by one to slots at x 10 and 20, and all at once, through a
+    // layout, to slots at x 100 and 110.
+    static PanelModel FlyPanel(out Transform queued, out Transform together, out Transform[] allSlots)
     {
         Engine.Reset();
         var model = new PanelModel();
         var panel = TestScene.Build("Panel", go => go.AddComponent<DataContext>().Source = model);
         var template = Template();
-        Transform[] queueSlots = Slots(10), allSlots = Slots(100);
-        var queued = AddBinder(panel, template, queueSlots, true, false);
-        var together = AddBinder(panel, template, allSlots, false, false);
+        allSlots = Slots(100);
+        queued = AddBinder(panel, template, Slots(10), true, false);
+        together = AddBinder(panel, template, allSlots, false, false, layout: true);
         Engine.Step(0.05f);
+        return model;
+    }
+
+    [Fact]
+    public void MakesAViewPerItemAndFliesThemOneByOneOrAllAtOnce()
+    {
+        var model = FlyPanel(out var queued, out var together, out var allSlots);
 
         var items = new[] { new PanelModel(), new PanelModel() };
         model.Items.AddRange(items);
@@ -75,6 +84,28 @@ public class CollectionFlyBinderTests
 
         TestScene.Run(0.7f);
         Assert.Equal(20f, View(queued, 1).transform.position.x, 3);
+    }
+
+    [Fact]
+    public void LaterItemsFlyToTheNextShownSlotAndARemovalKeepsTheWaitingOnes()
+    {
+        var model = FlyPanel(out var queued, out var together, out var allSlots);
+
+        PanelModel b = new PanelModel();
+        model.Items.Add(new PanelModel());
+        TestScene.Run(0.8f);
+        Assert.False(allSlots[1].gameObject.activeSelf);
+        model.Items.Add(b);
+        TestScene.Run(0.8f);
+        Assert.Equal(20f, View(queued, 1).transform.position.x, 3);
+        Assert.True(allSlots[1].gameObject.activeSelf);
+
+        model.Items.Add(new PanelModel());
+        GameObject queuedC = View(queued, 2), togetherC = View(together, 2);
+        model.Items.Remove(b);
+        TestScene.Run(0.8f);
+        Assert.Equal(20f, queuedC.transform.position.x, 3);
+        Assert.Equal(110f, togetherC.transform.position.x, 3);
     }
 
     [Fact]

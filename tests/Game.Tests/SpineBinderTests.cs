@@ -32,7 +32,7 @@ public class SpineBinderTests
         var model = new PanelModel { Title = "open", Complete = entry => first++ };
         var panel = TestScene.Build("Panel", go => go.AddComponent<DataContext>().Source = model);
         SkeletonAnimation skeleton = null;
-        TestScene.Build("Spine", go =>
+        var spine = TestScene.Build("Spine", go =>
         {
             var binder = go.AddComponent<SpineAnimationBinder>();
             binder.animationName = "Title";
@@ -50,5 +50,9 @@ public class SpineBinderTests
         Assert.Equal("close", skeleton.AnimationName);
         Assert.Equal(1, first);
         Assert.Equal(1, second);
+
+        Object.Destroy(spine);
+        Engine.Step(0.02f);
+        Assert.Empty(panel.GetComponent<DataContext>().BindingList);
     }
 }

@@ -70,9 +70,12 @@ namespace Gravity.DataBinding
 			// 0.1 and time 5 becomes 1.9.
 			evt.time =  Mathf.Clamp(time,0.1f,clip.length - 0.1f);
 			// Unity calls this method by name, so the string must match the handler below. The
-			// event goes on the shared clip asset.
+			// event goes on the shared clip asset, once for every binder that puts it at this time.
 			evt.functionName = "OnClipEventHandle";
-			clip.AddEvent(evt);
+			if (!System.Array.Exists(clip.events, e => e.functionName == evt.functionName && e.time == evt.time))
+			{
+				clip.AddEvent(evt);
+			}
 			binding = new Binding(commandPath,this,"Command");
 			binding.Flags = Binding.ControlFlags.ResetTargetValue;
 		}

@@ -77,9 +77,13 @@ namespace Gravity.DataBinding
             evt.time = Mathf.Clamp(time, 1f, clip.length - 1f);
             // This uses a name different from AnimatorEventBinder's. Unity sends an event to every
             // component with a matching method, so the distinct name keeps both binders on one
-            // Animator from firing each other's events.
+            // Animator from firing each other's events. The clip asset is shared, so it gets the
+            // event once for every binder that puts it at this time.
             evt.functionName = "OnClipEventHandleEx";
-            clip.AddEvent(evt);
+            if (!System.Array.Exists(clip.events, e => e.functionName == evt.functionName && e.time == evt.time))
+            {
+                clip.AddEvent(evt);
+            }
             binding = new Binding(commandPath, this, "Command");
             binding.Flags = Binding.ControlFlags.ResetTargetValue;
         }

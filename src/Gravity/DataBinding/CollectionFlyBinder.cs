@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -45,8 +46,8 @@ namespace Gravity.DataBinding
 		ViewPool viewPool;
 
 		/// <summary>
-		/// Items created since the last release, kept in creation order. Item i flies to
-		/// flyConfig[i], so flyConfig needs at least as many entries as items.
+		/// Items created and not released, kept in creation order; in queue mode each leaves as it
+		/// flies. Item i flies to flyConfig[i], so flyConfig needs at least as many entries as items.
 		/// </summary>
 		Queue<CollectionFlyItem> flyItems;
 		bool addFlyItemFlag;
@@ -93,8 +94,8 @@ namespace Gravity.DataBinding
 			{
 				if (layoutGroup != null)
 				{
-					// Slots beyond the item count are hidden and the layout is rebuilt at once, so
-					// slot positions are final before they are read.
+					// Slots up to the item count are shown, those beyond it hidden, and the layout is
+					// rebuilt at once, so slot positions are final before they are read.
 					InvisibleUnuseChild(flyItems.Count);
 					 LayoutRebuilder.ForceRebuildLayoutImmediate(layoutGroup.transform as RectTransform);
 				}
@@ -113,8 +114,7 @@ namespace Gravity.DataBinding
 				if (flyItems.Count == 0)
 				{
 					addFlyItemFlag = false;
-					// Once the queue is empty, the next batch starts again from slot 0.
-					currentIndex = 0;
+					// The next batch goes on from the slot after the items that have flown.
 					return;
 				}	
 				
@@ -178,17 +178,24 @@ namespace Gravity.DataBinding
 				Destroy(viewItem);
 			}
 			
-			// Any release clears the whole pending queue and the slot index, not only the released
-			// item.
-			flyItems.Clear();
-			addFlyItemFlag = false;
-			currentIndex = 0;
+			// A release drops only the released item: one still pending leaves the queue, one that
+			// has flown frees its slot.
+			int pendingCount = flyItems.Count;
+			flyItems = new Queue<CollectionFlyItem>(flyItems.Where(item => item.gameObject != viewItem));
+			if (flyItems.Count == pendingCount && currentIndex > 0)
+			{
+				currentIndex--;
+			}
 		}
 
 		private void InvisibleUnuseChild(int count)
 		{
 			int flyConfigLength = flyConfig.Length;
-			// This only hides slots. Slots hidden earlier are never made visible again here.
+			// Slots hidden earlier for a smaller batch are shown again.
+			for (int i = 0; i < count && i < flyConfigLength; i++)
+			{
+				flyConfig[i].gameObject.SetActive(true);
+			}
 			if (count >= flyConfigLength)
 			{
 				return;

@@ -24,6 +24,7 @@ namespace Gravity.DataBinding {
             curSkeletonAnimation = GetComponent<SkeletonAnimation>();
             if (curSkeletonAnimation == null) {
                 Debug.LogErrorFormat("{0},not exist SkeletonAnimation", gameObject);
+                return;
             }
 
             CreateBinding();

@@ -60,7 +60,7 @@ namespace Gravity.DataBinding {
                 curSkeletonAnimation.state.Complete -= complete;
             }
 
-            BindingUtility.RemoveBinding(binding, dataContext);
+            BindingUtility.RemoveBinding(bindings, dataContext);
         }
 
         private void CreateBinding() {
