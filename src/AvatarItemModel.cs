@@ -217,9 +217,9 @@ public class AvatarItemModel : BindableObject, IItemModel
             return;
         }
 
+        // The handler leaves the replaced item first, so only the latest item notifies, once.
+        nestCharacterItem.PropertyChanged -= OnCharacterItemPropertyChanged;
         nestCharacterItem = msg;
-        // Each call adds another handler to the new item; calling twice with the same item
-        // notifies twice.
         nestCharacterItem.PropertyChanged += OnCharacterItemPropertyChanged;
         NotifyAllPropertiesChanged();
     }

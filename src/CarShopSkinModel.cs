@@ -29,9 +29,8 @@ public class CarShopSkinModel : BindableObject
         {
             CarShopUnlockItem item;
             bool isHaveId = BagManager.Instance.InventoryMsg.CarShopUnlockItems.TryGetValue(nestData.id, out item);
-            // Substring match on the unlocked-skin string: index 1 also matches "10" or "11", so
-            // multi-digit indexes can report unlocked wrongly.
-            if (isHaveId && item.Skin.IndexOf(index.ToString()) != -1)
+            // The unlocked skins are a comma-separated list of indexes.
+            if (isHaveId && System.Array.IndexOf(item.Skin.Split(','), index.ToString()) != -1)
             {
                 return CarSkinState.Unlock;
             }
@@ -51,7 +50,7 @@ public class CarShopSkinModel : BindableObject
         {
             if (CurCarSkinState == CarSkinState.Unlock)
             {
-                if (!nestData.id.Equals(PlayerCharacter.Instance.CarModelSkinIndex))
+                if (!nestData.id.Equals(PlayerCharacter.Instance.CarModelID) || index != PlayerCharacter.Instance.CarModelSkinIndex)
                 {
                     LocalServerService.Instance.SelectedCarSkin(nestData.id, index);
                 }

@@ -116,6 +116,11 @@ public class EmojiEffect : BaseMeshEffect
 		foreach (var tag in tagList)
 		{
 			tag.image = CreateImage(tag.spriteName);
+			// A name missing from the sprite table has no image; CreateImage has logged it.
+			if (tag.image == null)
+			{
+				continue;
+			}
 
 			// Only the offsets scale with font size. Size and position already come from the
 			// scaled vertices.

@@ -101,9 +101,9 @@ public class LevelItemModel : BindableObject
             return;
         }
 
+        // The handler leaves the replaced state first, so only the latest state notifies, once.
+        nestLevelStateMsg.PropertyChanged -= nestLevelStateMsg_PropertyChanged;
         nestLevelStateMsg = state;
-        // Handlers are never removed, so a replaced state keeps notifying this model, and reusing
-        // the same state subscribes twice.
         nestLevelStateMsg.PropertyChanged += nestLevelStateMsg_PropertyChanged;
     }
 

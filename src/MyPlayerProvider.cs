@@ -470,12 +470,12 @@ public class MyPlayerProvider : BindableMonoBehaviour
         for (int j = i, allCount = keysList.Count; j < allCount; j++)
         {
             // Continuing from that tile, the first plain road, or a tile with no config, ends the
-            // search. The die floor becomes the tile just before it. If the plain tile is tile 0,
-            // j - 1 is -1 and the lookup throws.
+            // search. The die floor becomes the tile just before it, or tile 0 itself when the
+            // plain tile is tile 0.
             if (keysList[j].roadConfigData == null || keysList[j].roadConfigData.SideRoadType == SideRoadType.None &&
                 keysList[j].roadConfigData.type != GroundRoadType.RiverRoad)
             {
-                dieFloor = keysList[j - 1].transform;
+                dieFloor = keysList[Mathf.Max(j - 1, 0)].transform;
                 break;
             }
         }
@@ -677,7 +677,8 @@ public class MyPlayerProvider : BindableMonoBehaviour
         var points = groundItems.Values.ToList();
 
         //前进一个单位的curTile索引，这样会返回currentTile前面的数据，其中包含了currentTile数据
-        points.RemoveRange(0, curIndex + 1);
+        // Landing on the final tile keeps that tile, so the path is never empty.
+        points.RemoveRange(0, Mathf.Min(curIndex + 1, points.Count - 1));
         var wps = new List<Vector3>();
         // 将坐标数据合并
         foreach (var item in points)

@@ -36,6 +36,7 @@ public class ParticlePlayBinder : MonoBehaviour {
     private IBinding binding;
     private IDataContext dataContext;
     private float lastTime;
+    private Coroutine delayHide;
 
     private void Start() {
         binding = new Binding(sourcePath, this, nameof(TriggerEvent));
@@ -101,8 +102,12 @@ public class ParticlePlayBinder : MonoBehaviour {
         }
 
         // A coroutine cannot start on an inactive object, so no delayed hide is scheduled then.
+        // A new trigger restarts the delay, so an earlier one cannot hide the replayed effect.
         if(isUseDelayTime && gameObject.activeInHierarchy) {
-            StartCoroutine(DelayExe());
+            if (delayHide != null) {
+                StopCoroutine(delayHide);
+            }
+            delayHide = StartCoroutine(DelayExe());
         }
     }
 

@@ -68,18 +68,22 @@ public class PurchaseViewModel : BindableMonoBehaviour {
 
     private void backCommandHandle() {
         if (null != action) {
-            action?.Invoke(PurchaseResult.Back);
+            var cb = action;
+            action = null;
+            cb.Invoke(PurchaseResult.Back);
         }
 
         MessageBoxManager.Instance.ClosePending(@"PurchaseViewModelPanel");
     }
 
     /// <summary>
-    /// The result is reported before the panel is asked to close.
+    /// The result is reported once, before the panel is asked to close.
     /// </summary>
     private void commitCommandHandle() {
         if (null != action) {
-            action?.Invoke(PurchaseResult.Commit);
+            var cb = action;
+            action = null;
+            cb.Invoke(PurchaseResult.Commit);
         }
         MessageBoxManager.Instance.ClosePending(@"PurchaseViewModelPanel");
     }
@@ -101,7 +105,7 @@ public class PurchaseViewModel : BindableMonoBehaviour {
     }
 
     /// <summary>
-    /// The callback is kept until the player commits or goes back. A second Open before then
+    /// The callback is kept until the player first commits or goes back. A second Open before then
     /// replaces it, so only the latest caller gets the result.
     /// </summary>
     public void Open(PurchaseType type, int gold, Action<PurchaseResult> cb)

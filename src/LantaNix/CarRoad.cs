@@ -20,8 +20,8 @@ namespace LantaNix
         public override void CreateObstacle()
         {
             // The first car comes after a random delay within one interval, so roads built
-            // together do not spawn in step.
-            Utils.DelayCallBack(() =>
+            // together do not spawn in step. seq holds it, so Deactive can stop it before it fires.
+            seq = Utils.DelayCallBack(() =>
             {
                 OnBuildObstacle();
             }, UnityEngine.Random.Range(0f, interval));

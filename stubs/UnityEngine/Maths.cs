@@ -11,6 +11,7 @@ namespace UnityEngine
         public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Min(float a, float b) { return a < b ? a : b; }
+        public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }

@@ -1,4 +1,5 @@
 using Gravity.Platform.Android;
+using Gravity.ShootArrow;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +18,8 @@ public class CarShopSkinModelTests
         var car = PlayerCharacter.Instance.CarModelID;
         var owned = BagManager.Instance.InventoryMsg.CarShopUnlockItems[car];
         var skins = owned.Skin;
-        owned.Skin = "0";
+        // Skin 10 unlocked is not skin 1.
+        owned.Skin = "0,10";
         var skin = new CarShopSkinModel(GameDataSet.Instance.GetCarShopItem(car), 1);
         try
         {
@@ -30,7 +32,14 @@ public class CarShopSkinModelTests
                 Assert.Equal(end == AdEnd.Watched, skin.CurCarSkinState == CarShopSkinModel.CarSkinState.Unlock);
             }
             Assert.Equal(GlobalStaticVariable.ADFail, toast.Description);
+
+            // Selecting the unlocked skin picks it; selecting it again changes nothing.
+            int selected = 0;
+            ClientService.Instance.RelaySelectedCarSkinEvent += result => selected++;
+            skin.SelectedCommand.Execute();
+            skin.SelectedCommand.Execute();
+            Assert.Equal((1, 1), (selected, PlayerCharacter.Instance.CarModelSkinIndex));
         }
-        finally { owned.Skin = skins; }
+        finally { owned.Skin = skins; PlayerCharacter.Instance.PlayerMsg.CarModelSkinIndex = 0; }
     }
 }

@@ -141,6 +141,18 @@ public class MyPlayerProviderTests : IDisposable
     }
 
     [Fact]
+    public void ACrashOnTheFirstTileRevivesOnTheTileAfter()
+    {
+        var car = Drive.Level(0);
+        Drive.Start();
+        EventManager.Instance.TriggerEvent(new OnCrashEvent());
+        Assert.Equal(MyPlayerProvider.Mode.Die, car.MyMode);
+        EventManager.Instance.TriggerEvent(new OnResurgenceEvent { skinFloor = true });
+        Assert.Equal(MyPlayerProvider.Mode.Run, car.MyMode);
+        Assert.Equal(25, car.transform.position.z, 3);
+    }
+
+    [Fact]
     public void AJumpThatFallsShortEndsInTheRiver()
     {
         var car = Drive.Level(1);

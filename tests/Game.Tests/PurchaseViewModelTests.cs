@@ -17,11 +17,14 @@ public class PurchaseViewModelTests
         purchase.Open(PurchaseType.Model, 5, results.Add);
         Assert.True(boxes.IsOpen("PurchaseViewModelPanel"));
         Assert.Equal(5, purchase.Gold);
+        // A second press before the panel is gone reports nothing more.
+        purchase.commitCommand.Execute();
         purchase.commitCommand.Execute();
         Assert.False(boxes.IsOpen("PurchaseViewModelPanel"));
 
         purchase.Open(PurchaseType.Skin, 0, results.Add);
         Assert.Equal(PurchaseType.Skin, purchase.CurPurchaseType);
+        purchase.backCommand.Execute();
         purchase.backCommand.Execute();
         Assert.False(boxes.IsOpen("PurchaseViewModelPanel"));
         Assert.Equal(new[] { PurchaseResult.Commit, PurchaseResult.Back }, results);
