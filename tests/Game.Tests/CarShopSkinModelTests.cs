@@ -21,6 +21,8 @@ public class CarShopSkinModelTests
         // Skin 10 unlocked is not skin 1.
         owned.Skin = "0,10";
         var skin = new CarShopSkinModel(GameDataSet.Instance.GetCarShopItem(car), 1);
+        int selected = 0;
+        System.Action<ModifyResult> count = result => selected++;
         try
         {
             foreach (var end in new[] { AdEnd.Skipped, AdEnd.Watched })
@@ -34,12 +36,16 @@ public class CarShopSkinModelTests
             Assert.Equal(GlobalStaticVariable.ADFail, toast.Description);
 
             // Selecting the unlocked skin picks it; selecting it again changes nothing.
-            int selected = 0;
-            ClientService.Instance.RelaySelectedCarSkinEvent += result => selected++;
+            ClientService.Instance.RelaySelectedCarSkinEvent += count;
             skin.SelectedCommand.Execute();
             skin.SelectedCommand.Execute();
             Assert.Equal((1, 1), (selected, PlayerCharacter.Instance.CarModelSkinIndex));
         }
-        finally { owned.Skin = skins; PlayerCharacter.Instance.PlayerMsg.CarModelSkinIndex = 0; }
+        finally
+        {
+            owned.Skin = skins;
+            PlayerCharacter.Instance.PlayerMsg.CarModelSkinIndex = 0;
+            ClientService.Instance.RelaySelectedCarSkinEvent -= count;
+        }
     }
 }
