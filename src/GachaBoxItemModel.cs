@@ -242,9 +242,9 @@ public class GachaBoxItemModel : BindableObject
             isCurrency = true;
         }
 
-        IsEquipment = false;
+        IsEquipment = !isCurrency;
         tmpFxColor = EquipmentQuality.White.ToString();
-        tmpNumType = NumType.Currency;
+        tmpNumType = isCurrency ? NumType.Currency : NumType.Equipment;
         // Set while still false, so no reveal runs here.
         ShowDetail = false;
         SelectCommand = new RelayCommand(SelectCommandHandle, CanSelected);

@@ -59,6 +59,11 @@ public class GachaBoxViewModelTests
             Assert.Equal("FanPai", card.SpineAnimationName);
             card.SpineCallBack(spine.SetAnimation("FanPai", 0));
             Assert.True(card.ShowDetail);
+            Assert.Equal((false, GachaBoxItemModel.NumType.Currency), (card.IsEquipment, card.CurNumType));
+            // A slot holding anything but a currency is revealed as equipment.
+            var item = new GachaBoxItemModel(new NewGachaBoxConfig { ItemRef = new ItemReferenceData(ItemType.Character, "Car1") });
+            item.ShowDetailAction();
+            Assert.Equal((true, GachaBoxItemModel.NumType.Equipment), (item.IsEquipment, item.CurNumType));
             Assert.Equal(110, player.Gold);
             Assert.Equal(GachaPanelState.WaitOpendDetail, gacha.CurrentPanelState);
             gacha.ShowAllGachaReward.Execute();
