@@ -218,7 +218,7 @@ public class GachaBoxItemModel : BindableObject
         callback = _callback;
         isCurrency = false;
         // Only Gold and Diamond currencies set reward types; equipment items and other currencies
-        // keep None.
+        // keep None. Any item but a currency is shown as white equipment with no name or icon.
         var type = gachaBoxData.ItemRef.ItemType;
         if (type == ItemType.Currency)
         {
