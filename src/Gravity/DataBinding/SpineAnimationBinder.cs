@@ -16,7 +16,7 @@ namespace Gravity.DataBinding {
         public string completeCB;
 
         private Binding binding;
-        private Binding completeBliding;
+        private Binding completeBinding;
         private List<IBinding> bindings;
         private IDataContext dataContext;
 
@@ -71,9 +71,9 @@ namespace Gravity.DataBinding {
             // With an empty completeCB only the animation name is bound and no handler is ever
             // attached.
             if (!string.IsNullOrEmpty(completeCB)) {
-                completeBliding = new Binding(completeCB, this, "Complete");
-                completeBliding.Flags = Binding.ControlFlags.ResetTargetValue;
-                bindings.Add(completeBliding);
+                completeBinding = new Binding(completeCB, this, "Complete");
+                completeBinding.Flags = Binding.ControlFlags.ResetTargetValue;
+                bindings.Add(completeBinding);
             }
 
             BindingUtility.AddBinding(bindings, transform, out dataContext);
