@@ -190,7 +190,7 @@ namespace Gravity
                 // PurchaseFailed event, so callers need only one failure path.
                 if (!currentSP.IsReady)
                 {
-                    var message = Localization.Instance.Get(30);
+                    var message = Localization.Instance.Get(TranslationID.Store_NotReady);
                     Debug.Log(message);
                     OnPurchaseFailed(product, message);
                     return;
