@@ -94,12 +94,12 @@ namespace Gravity.DataBinding
             return null;
 		}
 
-		public void RelaseViewItem( string poolName, GameObject obj )
+		public void RelaseViewItem( string poolName, GameObject viewItem )
 		{
             ViewPool pool = GetPool(poolName);
             if(pool != null)
             {
-                pool.ReleaseViewItem(obj);
+                pool.ReleaseViewItem(viewItem);
             }
 		}
 	}
