@@ -14,19 +14,19 @@ public class ADButtonHide : MonoBehaviour
 	{
 		foreach (var item in hideList)
 		{
-			bool isEnble = false;
+			bool isEnabled = false;
 			var adItem = GameDataSet.Instance.GetAdvertisementItemData(item.ID);
 
 			if (adItem == null)
 			{
-				isEnble = AdvertisementManager.Instance.IsRewardVideoAvailable(item.ID, AdsType.RewardedVideo);
+				isEnabled = AdvertisementManager.Instance.IsRewardVideoAvailable(item.ID, AdsType.RewardedVideo);
 			}
 			else
 			{
-				isEnble = AdvertisementManager.Instance.IsRewardVideoAvailable(adItem.AndroidID, adItem.ItemAdsType);
+				isEnabled = AdvertisementManager.Instance.IsRewardVideoAvailable(adItem.AndroidID, adItem.ItemAdsType);
 			}
 
-			item.SetEnable(isEnble);
+			item.SetEnable(isEnabled);
 		}
 	}
 
@@ -36,11 +36,11 @@ public class ADButtonHide : MonoBehaviour
 		public string ID;
 		public List<GameObject> hideList;
 
-		public void SetEnable(bool enbale)
+		public void SetEnable(bool enable)
 		{
 			foreach (var item in hideList)
 			{
-				item.gameObject.SetActive(enbale);
+				item.gameObject.SetActive(enable);
 			}
 		}
 	}

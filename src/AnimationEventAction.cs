@@ -25,8 +25,8 @@ public class AnimationEventAction : MonoBehaviour
 	void Start()
 	{
 		effectDictionary = new Dictionary<string, EffectConfig> ();
-		foreach (var cofig in configs)
-			effectDictionary.Add(cofig.key, cofig);
+		foreach (var config in configs)
+			effectDictionary.Add(config.key, config);
 	}
 
 	public void PlayEffect(string key)
