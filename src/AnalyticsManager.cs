@@ -157,21 +157,21 @@ public class AnalyticsManager : MonoBehaviour
             string json = e.ToJson();
             // A type seen for the first time always counts as changed. For example, posting the
             // same score twice across two SendAll calls sends it only once.
-            bool flag = false;
-            string tmp;
-            if (!cachedDictionary.TryGetValue(t, out tmp))
+            bool changed = false;
+            string lastJson;
+            if (!cachedDictionary.TryGetValue(t, out lastJson))
             {
-                flag = true;
+                changed = true;
             }
             else
             {
-                if (json != tmp)
+                if (json != lastJson)
                 {
-                    flag = true;
+                    changed = true;
                 }
             }
             cachedDictionary[t] = json;
-            if (flag == true)
+            if (changed == true)
             {
                 SendEvent(e);
             }
