@@ -42,7 +42,7 @@ public class GachaBoxViewModel : BindableMonoBehaviour
     public const string bindName = "GachaBoxViewModel";
     public const string messageBoxName = "GachaBoxMessageBox";
 
-    private const string CurrencyFormater = "<color=\"#00000000\"><quad name={0} size=50 /></color>{1}";
+    private const string CurrencyFormatter = "<color=\"#00000000\"><quad name={0} size=50 /></color>{1}";
 
     private float currentTotalSoul;
 
@@ -245,7 +245,7 @@ public class GachaBoxViewModel : BindableMonoBehaviour
 
             int shadowGachaBoxListCount = shadowGachaBoxList.Count;
 
-            for (int i = default; i < shadowGachaBoxListCount; i++)
+            for (int i = 0; i < shadowGachaBoxListCount; i++)
             {
                 shadowGachaBoxList[i] = null;
             }
@@ -288,7 +288,7 @@ public class GachaBoxViewModel : BindableMonoBehaviour
             // Rewards go to the child DataContexts by position. childParent needs at least
             // RewardCount of them, or the indexing throws.
             DataContext[] dataContexts = childParent.GetComponentsInChildren<DataContext>();
-            int index = default;
+            int index = 0;
             foreach (GachaBoxItemModel item in shadowGachaBoxList)
             {
                 dataContexts[index].Source = item;
@@ -302,7 +302,7 @@ public class GachaBoxViewModel : BindableMonoBehaviour
         // Each selection grants its reward through AddByNewGachaBoxConfig.
         LocalServerService.Instance.AddByNewGachaBoxConfig(gachaRewardItem.NestData);
 
-        bool flag = false;
+        bool hasHiddenItem = false;
         // All items count as revealed when none is left with ShowDetail false. An empty list also
         // counts as all revealed.
         foreach (GachaBoxItemModel item in GachaBoxList)
@@ -312,11 +312,11 @@ public class GachaBoxViewModel : BindableMonoBehaviour
                 continue;
             }
 
-            flag = true;
+            hasHiddenItem = true;
             break;
         }
 
-        if (!flag)
+        if (!hasHiddenItem)
         {
             CurrentPanelState = GachaPanelState.DetailAllOpend;
         }
