@@ -41,16 +41,16 @@ public class DataManager
         // an error and returns null.
         if (dataDictionary.ContainsKey(path))
         {
-            var temp = dataDictionary[path];
+            var cached = dataDictionary[path];
             // A cached null, left by a missing file or empty content, skips this check and is
             // returned as is, so a failed load is never retried.
-            if (temp != null && temp.GetType() != type)
+            if (cached != null && cached.GetType() != type)
             {
-                Debug.LogErrorFormat("Type not match, loaded={0}, expected={1}", temp.GetType(), type);
+                Debug.LogErrorFormat("Type not match, loaded={0}, expected={1}", cached.GetType(), type);
                 return null;
             }
 
-            return temp;
+            return cached;
         }
 
         var data = LoadData(path, type);
@@ -97,14 +97,14 @@ public class DataManager
     {
         // Deserialization runs before the cache is touched, so if it throws, any existing entry
         // stays as it was.
-        var temp = Deserialize(asset, type);
+        var data = Deserialize(asset, type);
 
         if (dataDictionary.ContainsKey(path))
         {
             Debug.LogWarningFormat("Replace data {0}", path);
         }
 
-        dataDictionary[path] = temp;
+        dataDictionary[path] = data;
     }
 
     private object Deserialize(TextAsset asset, System.Type type)
