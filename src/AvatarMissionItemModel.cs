@@ -106,7 +106,7 @@ public class AvatarMissionItemModel : BindableObject
         nestMissionMsg.PropertyChanged += OnMissionMsgPropertyChanged;
     }
 
-    private void OnMissionMsgPropertyChanged(object obj, string propertyName)
+    private void OnMissionMsgPropertyChanged(object sender, string propertyName)
     {
         if (propertyName == "CurrentValue")
         {

@@ -185,7 +185,7 @@ public class DailyMissionsItemModel : BindableObject, IMissionItemModel, ICompar
         ShowRewardDetailCommand = new RelayCommand(ClickIconAction);
     }
 
-    void nestMissionMsg_PropertyChanged(object obj, string propertyName)
+    void nestMissionMsg_PropertyChanged(object sender, string propertyName)
     {
         if (propertyName == "State")
         {
@@ -240,22 +240,22 @@ public class DailyMissionsItemModel : BindableObject, IMissionItemModel, ICompar
     {
         try
         {
-            // A non-matching or null argument makes temp null and the comparison throws, rethrown
+            // A non-matching or null argument makes other null and the comparison throws, rethrown
             // as a plain Exception that keeps only the message.
-            DailyMissionsItemModel temp = obj as DailyMissionsItemModel;
-            if (IsGetAward && !temp.IsGetAward)
+            DailyMissionsItemModel other = obj as DailyMissionsItemModel;
+            if (IsGetAward && !other.IsGetAward)
             {
                 return 1;
             }
-            if (!IsGetAward && temp.IsGetAward)
+            if (!IsGetAward && other.IsGetAward)
             {
                 return -1;
             }
-            if (IsDone && !temp.IsDone)
+            if (IsDone && !other.IsDone)
             {
                 return -1;
             }
-            if (!IsDone && temp.IsDone)
+            if (!IsDone && other.IsDone)
             {
                 return 1;
             }
