@@ -46,10 +46,10 @@ public class AdvertisementManager
 	{
 		providerList = new List<IAdProvider>();
 
-		var p = new CalriTorProvider();
-		p.CloseEvent += OnCloseEvent;
+		var provider = new CalriTorProvider();
+		provider.CloseEvent += OnCloseEvent;
 
-		providerList.Add(p);
+		providerList.Add(provider);
 
 		currentProviderIndex = 0;
 		currentProvider = providerList[currentProviderIndex];
