@@ -76,10 +76,10 @@ public class CalriTorProvider : IAdProvider
 			return;
 		}
 
-		bool ret = serviceProvider.CheckAdIsReady(adSceneID, adsType);
-		if (enableDebug) { UnityEngine.Debug.LogFormat("serviceProvider.CheckAdIsReady = {0}, {1}", adSceneID, ret); }
+		bool isReady = serviceProvider.CheckAdIsReady(adSceneID, adsType);
+		if (enableDebug) { UnityEngine.Debug.LogFormat("serviceProvider.CheckAdIsReady = {0}, {1}", adSceneID, isReady); }
 
-		if (!ret)
+		if (!isReady)
 		{
 			CloseEvent(AdsResult.NotReady);
 			return;
@@ -109,8 +109,7 @@ public class CalriTorProvider : IAdProvider
 
 	public bool IsRewardVideoAvailable(string adSceneID, AdsType adsType)
 	{
-		var ret = serviceProvider.CheckAdIsReady(adSceneID, adsType);
-		return ret;
+		return serviceProvider.CheckAdIsReady(adSceneID, adsType);
 	}
 
 	public event Action<AdsResult> CloseEvent;
