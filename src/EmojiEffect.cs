@@ -194,7 +194,7 @@ public class EmojiEffect : BaseMeshEffect
 		}
 
 		// Captured once. Later font size changes show up only through scale.
-		refFontSize = (int)target.fontSize;
+		refFontSize = target.fontSize;
 		scale = 1.0f;
 		tagList = new List<TagItem>();
 		vboList = new List<UIVertex>();
@@ -357,11 +357,11 @@ public class EmojiEffect : BaseMeshEffect
 	/// <returns>新規Image</returns>
 	Image CreateDefaultImage()
 	{
-		GameObject obj = DefaultControls.CreateImage(new DefaultControls.Resources());
-		obj.layer = gameObject.layer;
-		obj.transform.SetParent(transform, false);
+		GameObject imageObject = DefaultControls.CreateImage(new DefaultControls.Resources());
+		imageObject.layer = gameObject.layer;
+		imageObject.transform.SetParent(transform, false);
 
-		Image img = obj.GetComponent<Image>();
+		Image img = imageObject.GetComponent<Image>();
 		img.preserveAspect = true;
 		img.raycastTarget = false;
 		return img;
