@@ -103,8 +103,8 @@ public class GameLanguageManager : MonoBehaviour
     }
     
     /// <summary>
-    /// Stores CHS as 0 and ENU as 3; GetLanguagePrefs casts these back, so they must equal the
-    /// enum's underlying values. Other languages are neither applied nor saved.
+    /// Stores the enum's underlying value, which GetLanguagePrefs casts back. Other languages are
+    /// neither applied nor saved.
     /// </summary>
     public void SetLocalization(global::Language type)
     {
@@ -113,14 +113,14 @@ public class GameLanguageManager : MonoBehaviour
             case global::Language.CHS:
                 {
                     Localization.Instance.Language = global::Language.CHS;
-                    PlayerPrefs.SetInt(LanguageKey, 0);
+                    PlayerPrefs.SetInt(LanguageKey, (int)global::Language.CHS);
                     PlayerPrefs.Save();
                     break;
                 }
             case global::Language.ENU:
                 {
                     Localization.Instance.Language = global::Language.ENU;
-                    PlayerPrefs.SetInt(LanguageKey, 3);
+                    PlayerPrefs.SetInt(LanguageKey, (int)global::Language.ENU);
                     PlayerPrefs.Save();
                     break;
                 }
