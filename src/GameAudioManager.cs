@@ -50,7 +50,7 @@ public class GameAudioManager : BindableMonoBehaviour
 
     private bool isEffectMute;
 
-    private Dictionary<string, List<MultipleAudioUnit>> mutipleAudioDictionary;
+    private Dictionary<string, List<MultipleAudioUnit>> multipleAudioDictionary;
 
     private AudioSource pendingBgm;
 
@@ -122,7 +122,7 @@ public class GameAudioManager : BindableMonoBehaviour
     /// </summary>
     private void Awake()
     {
-        mutipleAudioDictionary = new Dictionary<string, List<MultipleAudioUnit>>();
+        multipleAudioDictionary = new Dictionary<string, List<MultipleAudioUnit>>();
         foreach (Transform audioTransform in transform)
         {
             var unit = new MultipleAudioUnit()
@@ -131,9 +131,9 @@ public class GameAudioManager : BindableMonoBehaviour
                 audio = audioTransform.GetComponent<AudioSource>()
             };
             unit.audio.playOnAwake = false;
-            if (!mutipleAudioDictionary.ContainsKey(unit.audioName))
+            if (!multipleAudioDictionary.ContainsKey(unit.audioName))
             {
-                mutipleAudioDictionary.Add(unit.audioName, new List<MultipleAudioUnit>() { unit });
+                multipleAudioDictionary.Add(unit.audioName, new List<MultipleAudioUnit>() { unit });
             }
         }
 
@@ -702,7 +702,7 @@ public class GameAudioManager : BindableMonoBehaviour
         if (loopBgm == null)
         {
             List<MultipleAudioUnit> sourceAudioUnit = null;
-            mutipleAudioDictionary.TryGetValue(dest, out sourceAudioUnit);
+            multipleAudioDictionary.TryGetValue(dest, out sourceAudioUnit);
             if (sourceAudioUnit == null)
                 return;
 
@@ -724,7 +724,7 @@ public class GameAudioManager : BindableMonoBehaviour
             }
 
             List<MultipleAudioUnit> destAudioUnit = null;
-            mutipleAudioDictionary.TryGetValue(dest, out destAudioUnit);
+            multipleAudioDictionary.TryGetValue(dest, out destAudioUnit);
             if (destAudioUnit == null)
                 return;
             
@@ -760,8 +760,8 @@ public class GameAudioManager : BindableMonoBehaviour
 
         List<MultipleAudioUnit> sourceAudioUnit = null;
         List<MultipleAudioUnit> destAudioUnit = null;
-        mutipleAudioDictionary.TryGetValue(source, out sourceAudioUnit);
-        mutipleAudioDictionary.TryGetValue(dest, out destAudioUnit);
+        multipleAudioDictionary.TryGetValue(source, out sourceAudioUnit);
+        multipleAudioDictionary.TryGetValue(dest, out destAudioUnit);
 
         if (sourceAudioUnit == null || destAudioUnit == null)
             return;
@@ -772,7 +772,7 @@ public class GameAudioManager : BindableMonoBehaviour
     public void FadeOutInAudio(float inDuration, float outDuration, float waitTime, float minVolume, string audioName)
     {
         List<MultipleAudioUnit> audioUnit = null;
-        mutipleAudioDictionary.TryGetValue(audioName, out audioUnit);
+        multipleAudioDictionary.TryGetValue(audioName, out audioUnit);
 
         if (audioUnit == null)
             return;
@@ -786,7 +786,7 @@ public class GameAudioManager : BindableMonoBehaviour
     /// </summary>
     public void SetEffectSwitch(bool effectSwitch)
     {
-        foreach (var audioUnits in mutipleAudioDictionary)
+        foreach (var audioUnits in multipleAudioDictionary)
         {
             foreach (var unit in audioUnits.Value)
             {
@@ -845,7 +845,7 @@ public class GameAudioManager : BindableMonoBehaviour
             pendingBgm.mute = true;
         }
 
-        foreach (var audioUnits in mutipleAudioDictionary)
+        foreach (var audioUnits in multipleAudioDictionary)
         {
             foreach (var unit in audioUnits.Value)
             {
@@ -877,7 +877,7 @@ public class GameAudioManager : BindableMonoBehaviour
             pendingBgm.mute = isSoundMute;
         }
 
-        foreach (var audioUnits in mutipleAudioDictionary)
+        foreach (var audioUnits in multipleAudioDictionary)
         {
             foreach (var unit in audioUnits.Value)
             {
@@ -900,7 +900,7 @@ public class GameAudioManager : BindableMonoBehaviour
     /// </summary>
     public void SetEffectVolume(float volumeValue)
     {
-        foreach (var audioUnits in mutipleAudioDictionary)
+        foreach (var audioUnits in multipleAudioDictionary)
         {
             foreach (var unit in audioUnits.Value)
             {
@@ -944,9 +944,9 @@ public class GameAudioManager : BindableMonoBehaviour
             return;
         }
 
-        if (mutipleAudioDictionary.ContainsKey(audioName))
+        if (multipleAudioDictionary.ContainsKey(audioName))
         {
-            MultipleAudioUnit unit = mutipleAudioDictionary[audioName][0];
+            MultipleAudioUnit unit = multipleAudioDictionary[audioName][0];
             if (unit.audio.isPlaying)
             {
                 return;
@@ -965,10 +965,6 @@ public class GameAudioManager : BindableMonoBehaviour
         {
             return;
         }
-        if (mutipleAudioDictionary.ContainsKey(audioName))
-        {
-            var units = mutipleAudioDictionary[audioName];
-        }
         PlayMultipleAudio(audioName, owner, isBgm);
     }
 
@@ -982,9 +978,9 @@ public class GameAudioManager : BindableMonoBehaviour
         {
             return;
         }
-        if (mutipleAudioDictionary.ContainsKey(audioName))
+        if (multipleAudioDictionary.ContainsKey(audioName))
         {
-            MultipleAudioUnit unit = mutipleAudioDictionary[audioName][0];
+            MultipleAudioUnit unit = multipleAudioDictionary[audioName][0];
 
             unit.audio.mute = isBgm ? isSoundMute : isEffectMute;
             unit.audio.volume = isBgm ? soundVolume : effectVolume;
@@ -1007,9 +1003,9 @@ public class GameAudioManager : BindableMonoBehaviour
         {
             return;
         }
-        if (mutipleAudioDictionary.ContainsKey(audioName))
+        if (multipleAudioDictionary.ContainsKey(audioName))
         {
-            MultipleAudioUnit unit = mutipleAudioDictionary[audioName][0];
+            MultipleAudioUnit unit = multipleAudioDictionary[audioName][0];
             if (unit.audio.isPlaying)
             {
                 return;
@@ -1036,9 +1032,9 @@ public class GameAudioManager : BindableMonoBehaviour
         {
             return;
         }
-        if (mutipleAudioDictionary.ContainsKey(audioName))
+        if (multipleAudioDictionary.ContainsKey(audioName))
         {
-            MultipleAudioUnit unit = mutipleAudioDictionary[audioName][0];
+            MultipleAudioUnit unit = multipleAudioDictionary[audioName][0];
             if (unit.audio.isPlaying && !force)
             {
                 return;
@@ -1058,9 +1054,9 @@ public class GameAudioManager : BindableMonoBehaviour
         {
             return;
         }
-        if (mutipleAudioDictionary.ContainsKey(audioName))
+        if (multipleAudioDictionary.ContainsKey(audioName))
         {
-            MultipleAudioUnit unit = mutipleAudioDictionary[audioName][0];
+            MultipleAudioUnit unit = multipleAudioDictionary[audioName][0];
             if (unit.audio.isPlaying)
             {
                 unit.audio.Stop();
@@ -1081,9 +1077,9 @@ public class GameAudioManager : BindableMonoBehaviour
         {
             return;
         }
-        if (mutipleAudioDictionary.ContainsKey(audioName))
+        if (multipleAudioDictionary.ContainsKey(audioName))
         {
-            MultipleAudioUnit unit = mutipleAudioDictionary[audioName][0];
+            MultipleAudioUnit unit = multipleAudioDictionary[audioName][0];
             if (unit.audio.isPlaying)
             {
                 return;
@@ -1101,9 +1097,9 @@ public class GameAudioManager : BindableMonoBehaviour
         {
             return;
         }
-        if (mutipleAudioDictionary.ContainsKey(audioName))
+        if (multipleAudioDictionary.ContainsKey(audioName))
         {
-            MultipleAudioUnit unit = mutipleAudioDictionary[audioName][0];
+            MultipleAudioUnit unit = multipleAudioDictionary[audioName][0];
             unit.audio.Stop();
         }
     }
@@ -1123,9 +1119,9 @@ public class GameAudioManager : BindableMonoBehaviour
         {
             return;
         }
-        if (mutipleAudioDictionary.ContainsKey(audioName))
+        if (multipleAudioDictionary.ContainsKey(audioName))
         {
-            var units = mutipleAudioDictionary[audioName];
+            var units = multipleAudioDictionary[audioName];
             MultipleAudioUnit unit = null;
 
             foreach (var u in units)
@@ -1156,7 +1152,7 @@ public class GameAudioManager : BindableMonoBehaviour
                 newUnit.audio.clip = template.audio.clip;
                 newUnit.audio.mute = isBgm ? isSoundMute : isEffectMute;
                 unit = newUnit;
-                mutipleAudioDictionary[audioName].Add(newUnit);
+                multipleAudioDictionary[audioName].Add(newUnit);
             }
             // The owner is stored so StopMultipleAudio can stop just this caller's copies. A
             // reused copy takes on the new owner.
@@ -1172,9 +1168,9 @@ public class GameAudioManager : BindableMonoBehaviour
     /// </summary>
     public void StopMultipleAudio(string audioName, object owner)
     {
-        if (mutipleAudioDictionary.ContainsKey(audioName))
+        if (multipleAudioDictionary.ContainsKey(audioName))
         {
-            var units = mutipleAudioDictionary[audioName];
+            var units = multipleAudioDictionary[audioName];
             foreach (MultipleAudioUnit unit in units)
             {
                 if (unit.owner == owner)
@@ -1190,6 +1186,6 @@ public class GameAudioManager : BindableMonoBehaviour
     /// </summary>
     public AudioClip GetAudioClip(string audioName)
     {
-        return mutipleAudioDictionary[audioName][0].audio.clip;
+        return multipleAudioDictionary[audioName][0].audio.clip;
     }
 }
