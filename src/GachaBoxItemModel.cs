@@ -250,7 +250,7 @@ public class GachaBoxItemModel : BindableObject
         SelectCommand = new RelayCommand(SelectCommandHandle, CanSelected);
         // The view must invoke SpineCallBack on animation completion, otherwise the card never
         // becomes selectable or reveals.
-        spineCallBack += AnimComplateCB;
+        spineCallBack += AnimCompleteCB;
     }
 
     /// <summary>
@@ -258,10 +258,10 @@ public class GachaBoxItemModel : BindableObject
     /// </summary>
     public void Destory()
     {
-        spineCallBack -= AnimComplateCB;
+        spineCallBack -= AnimCompleteCB;
     }
 
-    void AnimComplateCB(Spine.TrackEntry trackEntry)
+    void AnimCompleteCB(Spine.TrackEntry trackEntry)
     {
         // Finishing "Start" unlocks selection and shows the back effect.
         if (trackEntry.Animation.name.Equals("Start") == true)
@@ -291,7 +291,7 @@ public class GachaBoxItemModel : BindableObject
     void SelectCommandHandle()
     {
         // Switching to "FanPai" starts the flip; its completion drives the reveal in
-        // AnimComplateCB.
+        // AnimCompleteCB.
         SpineAnimationName = "FanPai";
         IsShowBackEffect = false;
     }
@@ -305,9 +305,9 @@ public class GachaBoxItemModel : BindableObject
         if (isCurrency)
         {
             // Only currency rewards fire TriggerEvent(true), 0.5 s after the reveal starts.
-            Sequence equipsSeq = DOTween.Sequence();
-            equipsSeq.AppendInterval(0.5f);
-            equipsSeq.AppendCallback(delegate
+            Sequence triggerSeq = DOTween.Sequence();
+            triggerSeq.AppendInterval(0.5f);
+            triggerSeq.AppendCallback(delegate
             {
                 TriggerEvent.Invoke(true);
             });
@@ -336,5 +336,5 @@ public class GachaBoxItemModel : BindableObject
     /// The transparent colour tag hides the quad's placeholder text so only the icon and the {1}
     /// text show.
     /// </summary>
-    private const string CurrencyFormater = "<color=\"#00000000\"><quad name={0} size=50 /></color>{1}";
+    private const string CurrencyFormatter = "<color=\"#00000000\"><quad name={0} size=50 /></color>{1}";
 }
