@@ -160,7 +160,7 @@ public class MyPlayerProvider : BindableMonoBehaviour
         // 玩家只能和Goal发生一次交互
         eventManager.AddListenerOnce<OnGoalEvent>(OnGoal);
         eventManager.AddListener<OnCrashEvent>(OnCrash);
-        eventManager.AddListener<OnChangeCarModelEvent>(OnChangeCarMode);
+        eventManager.AddListener<OnChangeCarModelEvent>(OnChangeCarModel);
         eventManager.AddListener<OnResurgenceEvent>(OnResurgence);
         // Created here rather than in Start so crash events raised before Start can still fire the
         // trigger, and so the binding added in Start sees a non-null value.
@@ -227,7 +227,7 @@ public class MyPlayerProvider : BindableMonoBehaviour
         }
     }
 
-    private void OnChangeCarMode(OnChangeCarModelEvent e)
+    private void OnChangeCarModel(OnChangeCarModelEvent e)
     {
         RefreshCarModel();
     }
@@ -251,7 +251,7 @@ public class MyPlayerProvider : BindableMonoBehaviour
     {
         eventManager.RemoveListener<OnGoalEvent>(OnGoal);
         eventManager.RemoveListener<OnCrashEvent>(OnCrash);
-        eventManager.RemoveListener<OnChangeCarModelEvent>(OnChangeCarMode);
+        eventManager.RemoveListener<OnChangeCarModelEvent>(OnChangeCarModel);
         eventManager.RemoveListener<OnResurgenceEvent>(OnResurgence);
         BindUtility.RemoveSource(this);
     }
