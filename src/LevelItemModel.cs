@@ -107,7 +107,7 @@ public class LevelItemModel : BindableObject
         nestLevelStateMsg.PropertyChanged += nestLevelStateMsg_PropertyChanged;
     }
 
-    void nestLevelStateMsg_PropertyChanged(object obj, string propertyName)
+    void nestLevelStateMsg_PropertyChanged(object sender, string propertyName)
     {
         if (propertyName == "UnlockState")
         {
