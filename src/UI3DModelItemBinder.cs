@@ -38,10 +38,10 @@ public class UI3DModelItemBinder : MonoBehaviour
         bindingList = new List<IBinding>();
         // The property names "Text" and "Dirty" must match the setter-only properties below;
         // bindings write through them.
-        var tmp = new Binding(prefabNamePath, this, "Text");
-        bindingList.Add(tmp);
-        tmp = new Binding(dirtyPath, this, "Dirty");
-        bindingList.Add(tmp);
+        var binding = new Binding(prefabNamePath, this, "Text");
+        bindingList.Add(binding);
+        binding = new Binding(dirtyPath, this, "Dirty");
+        bindingList.Add(binding);
 
         BindingUtility.AddBinding(bindingList, transform, out dataContext);
     }
