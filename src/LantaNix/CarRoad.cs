@@ -72,13 +72,13 @@ namespace LantaNix
                 // the first control point is left out. For example, 3 control points with 4
                 // segments give 8 points.
                 var segments = MyPlayerProvider.Instance.segments;
-                var quailter = 1.0f / segments;
+                var step = 1.0f / segments;
                 var tempPoints = new List<Vector3>();
                 for (int i = 0; i < cpcPath.points.Count - 1; i++)
                 {
                     for (int j = 0; j < segments; j++)
                     {
-                        tempPoints.Add(cpcPath.GetBezierPosition(i, quailter * (j + 1)));
+                        tempPoints.Add(cpcPath.GetBezierPosition(i, step * (j + 1)));
                     }
                 }
                 points.AddRange(tempPoints);

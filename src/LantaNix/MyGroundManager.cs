@@ -159,7 +159,7 @@ namespace LantaNix
             else
             {
                 var segments = MyPlayerProvider.Instance.segments;
-                var quailter = 1.0f / segments;
+                var step = 1.0f / segments;
                 var tempPoints = new List<Vector3>();
                 // Same sampling as the car path: n control points give (n-1)*segments points,
                 // starting after the first control point.
@@ -167,7 +167,7 @@ namespace LantaNix
                 {
                     for (int j = 0; j < segments; j++)
                     {
-                        tempPoints.Add(item.cpcPath.GetBezierPosition(i, quailter * (j + 1)));
+                        tempPoints.Add(item.cpcPath.GetBezierPosition(i, step * (j + 1)));
                     }
                 }
                 groundPoints.Add(item.gameObject, tempPoints);
