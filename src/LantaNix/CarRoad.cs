@@ -48,9 +48,9 @@ namespace LantaNix
         private void OnBuildObstacle()
         {
             var carType = RangeCarType();
-            var obj = ViewPoolManager.Instance.GetViewItem(carType.ToString()).GetComponent<AObsatalItem>();
-            obj.obsatalRoadItem = this;
-            obj.Build(points, speed);
+            var obstacle = ViewPoolManager.Instance.GetViewItem(carType.ToString()).GetComponent<AObsatalItem>();
+            obstacle.obsatalRoadItem = this;
+            obstacle.Build(points, speed);
             // Each spawn schedules the next one interval later. seq holds only the latest delay,
             // which Deactive kills to end the chain.
             seq = Utils.DelayCallBack(OnBuildObstacle, interval);
