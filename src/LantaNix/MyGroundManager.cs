@@ -82,10 +82,10 @@ namespace LantaNix
         /// <summary>
         /// 创建一段直路
         /// </summary>
-        /// <param name="v"></param>
-        private void CreateEndRoad(int v)
+        /// <param name="count"></param>
+        private void CreateEndRoad(int count)
         {
-            for (int i = 0; i < v; i++)
+            for (int i = 0; i < count; i++)
             {
 
                 var item = viewPoolManager.GetViewItem(GroundRoadType.VerticalRoad.ToString());
@@ -97,9 +97,9 @@ namespace LantaNix
             }
         }
 
-        private void CreateStartRoad(int v)
+        private void CreateStartRoad(int count)
         {
-            for (int i = 0; i < v; i++)
+            for (int i = 0; i < count; i++)
             {
                 var item = viewPoolManager.GetViewItem(GroundRoadType.VerticalStartRoad.ToString());
                 item.transform.SetParent(MySingletonManager.Instance.groundRoadParent);
