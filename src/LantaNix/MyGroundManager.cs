@@ -133,15 +133,15 @@ namespace LantaNix
             // pooled item of that name.
             var item = viewPoolManager.GetViewItem(cur.type.ToString());
             item.transform.SetParent(MySingletonManager.Instance.groundRoadParent);
-            var temp = item.GetComponent<GroundItem>();
-            temp.roadConfigData = cur;
-            temp.Build(lastGroundItem);
+            var groundItem = item.GetComponent<GroundItem>();
+            groundItem.roadConfigData = cur;
+            groundItem.Build(lastGroundItem);
             // A piece carrying an obstacle road (the car road) builds it with the piece.
             var obstacleRoad = item.GetComponent<AObsatalRoadItem>();
             if (obstacleRoad != null) obstacleRoad.Build(item, cur.right);
-            AddPlayerRoadPoints(temp);
-            lastGroundItem = temp;
-            return temp;
+            AddPlayerRoadPoints(groundItem);
+            lastGroundItem = groundItem;
+            return groundItem;
         }
 
         /// <summary>
