@@ -42,12 +42,12 @@ namespace LantaNix
             // units at speed 10 takes 3 seconds.
             tweener = transform.DOPath(wps.ToArray(), distance / speed, PathType.Linear, PathMode.Full3D, 2, Color.red)
                 .SetEase(Ease.Linear)
-                .OnWaypointChange(v =>
+                .OnWaypointChange(waypointIndex =>
                 {
                     // The last waypoint has no next point, so the car keeps its heading there.
-                    if (v < wps.Count - 1)
+                    if (waypointIndex < wps.Count - 1)
                     {
-                        transform.LookAt(wps[v + 1]);
+                        transform.LookAt(wps[waypointIndex + 1]);
                     }
                 })
                 .OnComplete(() =>
