@@ -26,7 +26,7 @@ public class ServiceProviderManagerTests
     }
 
     [Fact]
-    public void APurchaseFailsWithText30BeforeTheStoreIsReadyAndUnpaidAfter()
+    public void APurchaseFailsWithStoreNotReadyBeforeTheStoreIsReadyAndUnpaidAfter()
     {
         var store = Store();
         var failures = new List<string>();
@@ -38,7 +38,7 @@ public class ServiceProviderManagerTests
         store.Purchase(car);
         store.Init();
         store.Purchase(car);
-        Assert.Equal(new[] { "car2: " + Localization.Instance.Get(30), "car2: unpaid" }, failures);
+        Assert.Equal(new[] { "car2: " + Localization.Instance.Get(TranslationID.Store_NotReady), "car2: unpaid" }, failures);
         Assert.Equal(0, bought);
     }
 
