@@ -6,7 +6,7 @@ using Xunit;
 public class LocalizationTests
 {
     [Fact]
-    public void TextsFollowTheLanguageAndGapsShowTheirIdOrKey()
+    public void TextsFollowTheLanguageAndMissingTextsShowTheirIdOrKey()
     {
         var localization = Localization.Instance;
         localization.Language = Language.CHS;
