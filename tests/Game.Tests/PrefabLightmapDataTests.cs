@@ -19,10 +19,10 @@ public class PrefabLightmapDataTests
         return TestScene.Build("house", go =>
         {
             var data = go.AddComponent<PrefabLightmapData>();
-            var list = infos(go);
-            var array = Array.CreateInstance(typeof(PrefabLightmapData).GetNestedType("RendererInfo", BindingFlags.NonPublic), list.Length);
-            for (int i = 0; i < list.Length; i++) array.SetValue(list[i], i);
-            TestScene.Set(data, "rendererInfos", array);
+            var entries = infos(go);
+            var rendererInfos = Array.CreateInstance(typeof(PrefabLightmapData).GetNestedType("RendererInfo", BindingFlags.NonPublic), entries.Length);
+            for (int i = 0; i < entries.Length; i++) rendererInfos.SetValue(entries[i], i);
+            TestScene.Set(data, "rendererInfos", rendererInfos);
             TestScene.Set(data, "localLightmaps", maps);
             TestScene.Set(data, "localLightmapsNear", near);
         });
