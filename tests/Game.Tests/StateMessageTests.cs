@@ -51,7 +51,7 @@ public class StateMessageTests
         Assert.Equal(LevelUnlockState.Unlocked, client.LevelStates[3].UnlockState);
         Assert.Equal(99, client.DailyMissions[7].CurrentValue);
         Assert.Equal(2, client.UnlockedLevelChapters);
-        Assert.Equal(new[] { System.Collections.Specialized.NotifyCollectionChangedAction.Remove, System.Collections.Specialized.NotifyCollectionChangedAction.Add },
+        Assert.Equal(new[] { NotifyCollectionChangedAction.Remove, NotifyCollectionChangedAction.Add },
             changes.ConvertAll(c => c.Action));
     }
 
