@@ -18,18 +18,18 @@ public class AnimatorBinderTests
         var panel = TestScene.Build("Panel", go => go.AddComponent<DataContext>().Source = model);
         // Two objects share the clip: each gets every event once.
         for (int i = 0; i < 2; i++)
-        TestScene.Build("Animated", go =>
-        {
-            go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController(clip);
-            var binder = go.AddComponent<AnimatorEventBinder>();
-            binder.name = "Open";
-            binder.time = 9f;
-            binder.commandPath = "Command";
-            var binderEx = go.AddComponent<AnimatorEventBinderEx>();
-            binderEx.name = "Open";
-            binderEx.time = 0f;
-            binderEx.commandPath = "Child.Command";
-        }, panel.transform);
+            TestScene.Build("Animated", go =>
+            {
+                go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController(clip);
+                var binder = go.AddComponent<AnimatorEventBinder>();
+                binder.name = "Open";
+                binder.time = 9f;
+                binder.commandPath = "Command";
+                var binderEx = go.AddComponent<AnimatorEventBinderEx>();
+                binderEx.name = "Open";
+                binderEx.time = 0f;
+                binderEx.commandPath = "Child.Command";
+            }, panel.transform);
 
         // The events land at 4.9 s (0.1 s inside the end) and 1 s (1 s inside the start).
         Engine.Step(0.9f);
