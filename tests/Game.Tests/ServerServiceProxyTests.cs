@@ -48,7 +48,7 @@ public class ServerServiceProxyTests
             (() => n.SetPlatformInfo(info), F(5729, info)), (() => n.GetAccountData(), F(49181)), (() => n.GetGameStateData(), F(49799)),
             (() => n.GetMailboxData(), F(16075)), (() => n.GetSocialData(), F(50008)), (() => n.ReadMail(4), F(38304, 4)),
             (() => n.ClaimMailReward(5), F(11975, 5)), (() => n.StartLadderTournament(), F(13395)), (() => n.GetLadderRank(), F(35230)),
-            (() => n.GetLadderLeaderboard((LadderTournamentGroup)1, 6L, 7L), F(16623, 1, 6L, 7L)), (() => n.GetNoticeboard(), F(3955)),
+            (() => n.GetLadderLeaderboard(LadderTournamentGroup.Silver, 6L, 7L), F(16623, (int)LadderTournamentGroup.Silver, 6L, 7L)), (() => n.GetNoticeboard(), F(3955)),
             (() => n.RedeemGift("r"), F(5964, "r")), (() => n.SendServiceMail(mail), F(11426, mail)), (() => n.GetPopup(), F(54145)),
             (() => n.DownloadCloudDocument(), F(1810)), (() => n.UploadCloudDocument(doc), F(16464, doc)), (() => n.SyncCloudDocument(patch), F(2737, patch)),
         };
