@@ -2,8 +2,7 @@ using System;
 
 namespace Gravity.ShootArrow
 {
-    // The enums from I to Z, continuing INetwork.cs. Each is sent as an int, so the numbers are
-    // pinned like theirs; result enums start Success = 0 like their siblings.
+    // Each enum is sent as an int, so the numbers are pinned; result enums start Success = 0.
 
     public enum InventoryResult
     {
