@@ -16,16 +16,12 @@ namespace Gravity.ShootArrow
 
         public void CreateAccount(string username, string password)
         {
-            var username_1 = username;
-            var password_1 = password;
-            this.SendMessage(() => serverService.CreateAccount(username_1, password_1));
+            this.SendMessage(() => serverService.CreateAccount(username, password));
         }
 
         public void Login(string username, string password)
         {
-            var username_2 = username;
-            var password_2 = password;
-            this.SendMessage(() => serverService.Login(username_2, password_2));
+            this.SendMessage(() => serverService.Login(username, password));
         }
 
         public void Logout()
@@ -35,14 +31,12 @@ namespace Gravity.ShootArrow
 
         public void SetUsername(string username)
         {
-            var username_3 = username;
-            this.SendMessage(() => serverService.SetUsername(username_3));
+            this.SendMessage(() => serverService.SetUsername(username));
         }
 
         public void SetUserIcon(string icon)
         {
-            var icon_1 = icon;
-            this.SendMessage(() => serverService.SetUserIcon(icon_1));
+            this.SendMessage(() => serverService.SetUserIcon(icon));
         }
 
         public void GetPlayerData()
@@ -62,53 +56,42 @@ namespace Gravity.ShootArrow
 
         public void BuyShopItem(string id)
         {
-            var id_1 = id;
-            this.SendMessage(() => serverService.BuyShopItem(id_1));
+            this.SendMessage(() => serverService.BuyShopItem(id));
         }
 
         public void BuyItem(ItemType itemType, string itemID, bool isViewAds)
         {
-            var itemType_1 = itemType;
-            var itemID_1 = itemID;
-            var isViewAds_1 = isViewAds;
-            this.SendMessage(() => serverService.BuyItem(itemType_1, itemID_1, isViewAds_1));
+            this.SendMessage(() => serverService.BuyItem(itemType, itemID, isViewAds));
         }
 
         public void SelectCharacter(ItemType itemType, string itemID)
         {
-            var itemType_2 = itemType;
-            var itemID_2 = itemID;
-            SendMessage(() => serverService.SelectCharacter(itemType_2, itemID_2));
+            SendMessage(() => serverService.SelectCharacter(itemType, itemID));
         }
 
         public void StartStoryLevel(int levelID)
         {
-            var levelID_1 = levelID;
-            SendMessage(() => serverService.StartStoryLevel(levelID_1));
+            SendMessage(() => serverService.StartStoryLevel(levelID));
         }
 
         public void EndStoryLevel(LevelEndMessage message)
         {
-            var message_3 = message;
-            SendMessage(() => serverService.EndStoryLevel(message_3));
+            SendMessage(() => serverService.EndStoryLevel(message));
         }
 
         public void StartEndlessLevel(string levelID)
         {
-            var levelID_3 = levelID;
-            SendMessage(() => serverService.StartEndlessLevel(levelID_3));
+            SendMessage(() => serverService.StartEndlessLevel(levelID));
         }
 
         public void EndEndlessLevel(LevelEndMessage message)
         {
-            var message_4 = message;
-            SendMessage(() => serverService.EndEndlessLevel(message_4));
+            SendMessage(() => serverService.EndEndlessLevel(message));
         }
 
         public void SetTutorialState(int stateCount)
         {
-            var stateCount_1 = stateCount;
-            SendMessage(() => serverService.SetTutorialState(stateCount_1));
+            SendMessage(() => serverService.SetTutorialState(stateCount));
         }
 
         public void GetTutorialState()
@@ -118,8 +101,7 @@ namespace Gravity.ShootArrow
 
         public void SetTutorialFlag(uint flag)
         {
-            var flag_1 = flag;
-            SendMessage(() => serverService.SetTutorialFlag(flag_1));
+            SendMessage(() => serverService.SetTutorialFlag(flag));
         }
 
         public void GetTutorialFlag()
@@ -134,47 +116,36 @@ namespace Gravity.ShootArrow
 
         public void ClaimDailyMission(int missionID)
         {
-            var missionID_1 = missionID;
-            SendMessage(() => serverService.ClaimDailyMission(missionID_1));
+            SendMessage(() => serverService.ClaimDailyMission(missionID));
         }
 
         public void ClaimPlayerLevelReward(int newPlayerLevel)
         {
-            var newPlayerLevel_1 = newPlayerLevel;
-            SendMessage(() => serverService.ClaimPlayerLevelReward(newPlayerLevel_1));
+            SendMessage(() => serverService.ClaimPlayerLevelReward(newPlayerLevel));
         }
 
         public void ModifyLevelState(int id)
         {
-            var id_2 = id;
-            SendMessage(() => serverService.ModifyLevelState(id_2));
+            SendMessage(() => serverService.ModifyLevelState(id));
         }
 
         public void ModifyLevelStateDetail(int id, bool isNew, bool isUnlock, int starNum)
         {
-            var id_3 = id;
-            var isNew_1 = isNew;
-            var isUnlock_2 = isUnlock;
-            var starNum_1 = starNum;
-            this.SendMessage(() => serverService.ModifyLevelStateDetail(id_3, isNew_1, isUnlock_2, starNum_1));
+            this.SendMessage(() => serverService.ModifyLevelStateDetail(id, isNew, isUnlock, starNum));
         }
         public void ModifyUnlockLevel(int levelIndex)
         {
-            var levelIndex_1 = levelIndex;
-            SendMessage(() => serverService.ModifyUnlockLevel(levelIndex_1));
+            SendMessage(() => serverService.ModifyUnlockLevel(levelIndex));
         }
 
         public void OpenGachaBox(ShopItemData shopItem, string id)
         {
-            var shopItem_2 = shopItem;
-            var id_4 = id;
-            SendMessage(() => serverService.OpenGachaBox(shopItem_2, id_4));
+            SendMessage(() => serverService.OpenGachaBox(shopItem, id));
         }
 
         public void AddPlayerEmpircle(int empircle)
         {
-            var empircle_1 = empircle;
-            SendMessage(() => serverService.AddPlayerEmpircle(empircle_1));
+            SendMessage(() => serverService.AddPlayerEmpircle(empircle));
         }
 
         public void FetchFreeGachaBox()
@@ -184,66 +155,51 @@ namespace Gravity.ShootArrow
 
         public void FetchLuckyPlateReward(LuckyPlateItem item)
         {
-            LuckyPlateItem item_1 = item;
-            SendMessage(() => serverService.FetchLuckyPlateReward(item_1));
+            SendMessage(() => serverService.FetchLuckyPlateReward(item));
         }
 
         public void ModifyFreeGold(string id, DateTime date)
         {
-            var id_5 = id;
-            var date_1 = date;
-            SendMessage(() => serverService.ModifyFreeGold(id_5, date_1));
+            SendMessage(() => serverService.ModifyFreeGold(id, date));
         }
 
         public void ModifyPlayerIconAndName(string icon, string name)
         {
-            var icon_1 = icon;
-            var name_1 = name;
-            SendMessage(() => serverService.ModifyPlayerIconAndName(icon_1, name_1));
+            SendMessage(() => serverService.ModifyPlayerIconAndName(icon, name));
         }
 
 
 
         public void RefreshRank(RankDataMessage datas)
         {
-            var datas_1 = datas;
-            SendMessage(() => serverService.RefreshRank(datas_1));
+            SendMessage(() => serverService.RefreshRank(datas));
         }
 
 
 
         public void ModifyMoney(CurrencyType currency, int amount)
         {
-            var currency_1 = currency;
-            var amount_1 = amount;
-            SendMessage(() => serverService.ModifyMoney(currency_1, amount_1));
+            SendMessage(() => serverService.ModifyMoney(currency, amount));
         }
 
         public void AddByNewGachaBoxConfig(NewGachaBoxConfig config)
         {
-            var config_1 = config;
-            SendMessage(() => serverService.AddByNewGachaBoxConfig(config_1));
+            SendMessage(() => serverService.AddByNewGachaBoxConfig(config));
         }
 
         public void UnlockCarModel(string id, bool isFreeUnlock)
         {
-            var id_6 = id;
-            var isFreeUnlock_1 = isFreeUnlock;
-            SendMessage(() => serverService.UnlockCarModel(id_6, isFreeUnlock_1));
+            SendMessage(() => serverService.UnlockCarModel(id, isFreeUnlock));
         }
 
         public void UnlockCarSkin(string id, int skinIndex)
         {
-            var id_7 = id;
-            var skinIndex_1 = skinIndex;
-            SendMessage(() => serverService.UnlockCarSkin(id_7, skinIndex_1));
+            SendMessage(() => serverService.UnlockCarSkin(id, skinIndex));
         }
 
         public void SelectedCarSkin(string id, int skinIndex)
         {
-            var id_8 = id;
-            var skinIndex_2 = skinIndex;
-            SendMessage(() => serverService.SelectedCarSkin(id_8, skinIndex_2));
+            SendMessage(() => serverService.SelectedCarSkin(id, skinIndex));
         }
 
         public ServerServiceWrapper(IServerService serverService)
