@@ -243,178 +243,178 @@ namespace Gravity.ShootArrow
         {
         #region Login & Registration
         
-            RegisterHandler(12565, NotifyError);
-            RegisterHandler(39017, ReplyCreateAccount);
-            RegisterHandler(60295, ReplyLogin);
-            RegisterHandler(46145, ReplyLogout);
+            RegisterHandler(ClientServiceMsgType.NotifyError, NotifyError);
+            RegisterHandler(ClientServiceMsgType.ReplyCreateAccount, ReplyCreateAccount);
+            RegisterHandler(ClientServiceMsgType.ReplyLogin, ReplyLogin);
+            RegisterHandler(ClientServiceMsgType.ReplyLogout, ReplyLogout);
 
         #endregion
 
         #region Account
-            RegisterHandler(38905, ReplySetUsername);
-            RegisterHandler(17426, ReplySetUserIcon);
+            RegisterHandler(ClientServiceMsgType.ReplySetUsername, ReplySetUsername);
+            RegisterHandler(ClientServiceMsgType.ReplySetUserIcon, ReplySetUserIcon);
         #endregion
 
         #region Player
-            RegisterHandler(10033, PushPlayerData);
+            RegisterHandler(ClientServiceMsgType.PushPlayerData, PushPlayerData);
         #endregion
 
-            RegisterHandler(65508, PushInventoryData);
+            RegisterHandler(ClientServiceMsgType.PushInventoryData, PushInventoryData);
 
-            RegisterHandler(27345, PushStateData);
+            RegisterHandler(ClientServiceMsgType.PushStateData, PushStateData);
 
         #region BuyShopItem
 
-            RegisterHandler(39359, ReplyBuyShopItem);
+            RegisterHandler(ClientServiceMsgType.ReplyBuyShopItem, ReplyBuyShopItem);
 
         #endregion
 
         #region Inventory
 
-            RegisterHandler(64934, ReplyBuyItem);
+            RegisterHandler(ClientServiceMsgType.ReplyBuyItem, ReplyBuyItem);
 
-            RegisterHandler(18235, ReplySelectCharacter);
+            RegisterHandler(ClientServiceMsgType.ReplySelectCharacter, ReplySelectCharacter);
 
         #endregion
 
         #region Level
-            RegisterHandler(110, ReplyStartStoryLevel);
-            RegisterHandler(6836, ReplyEndStoryLevel);
+            RegisterHandler(ClientServiceMsgType.ReplyStartStoryLevel, ReplyStartStoryLevel);
+            RegisterHandler(ClientServiceMsgType.ReplyEndStoryLevel, ReplyEndStoryLevel);
 
-            RegisterHandler(55678, ReplyStartEndlessLevel);
-            RegisterHandler(29348, ReplyEndEndlessLevel);
+            RegisterHandler(ClientServiceMsgType.ReplyStartEndlessLevel, ReplyStartEndlessLevel);
+            RegisterHandler(ClientServiceMsgType.ReplyEndEndlessLevel, ReplyEndEndlessLevel);
         #endregion
 
         #region Revive Animal
 
-            RegisterHandler(37337, ReplyReviveCharacter);
+            RegisterHandler(ClientServiceMsgType.ReplyReviveCharacter, ReplyReviveCharacter);
 
         #endregion
 
         #region Ad
-            RegisterHandler(25252, ReplyGetViewAdCountDown);
-            RegisterHandler(15709, ReplyViewAd);
+            RegisterHandler(ClientServiceMsgType.ReplyGetViewAdCountDown, ReplyGetViewAdCountDown);
+            RegisterHandler(ClientServiceMsgType.ReplyViewAd, ReplyViewAd);
         #endregion
 
         #region Gachabox
-            RegisterHandler(10062, ReplyOpenGachabox);
-            RegisterHandler(15089, ReplyGetFreeGachaboxCountdown);
+            RegisterHandler(ClientServiceMsgType.ReplyOpenGachabox, ReplyOpenGachabox);
+            RegisterHandler(ClientServiceMsgType.ReplyGetFreeGachaboxCountdown, ReplyGetFreeGachaboxCountdown);
             
-            RegisterHandler(42693, ReplyOpenAdsGachabox);
-            RegisterHandler(54199, ReplyClaimAdsGachaboxReward);
+            RegisterHandler(ClientServiceMsgType.ReplyOpenAdsGachabox, ReplyOpenAdsGachabox);
+            RegisterHandler(ClientServiceMsgType.ReplyClaimAdsGachaboxReward, ReplyClaimAdsGachaboxReward);
             #endregion
 
         #region Mission & Level Reward
-            RegisterHandler(19462, ReplySetTutorialState);
-            RegisterHandler(17161, ReplyGetTutorialState);
-            RegisterHandler(16462, ReplySetTutorialFlag);
-            RegisterHandler(20314, ReplyGetTutorialFlag);
-            RegisterHandler(3026, ReplyClaimDailyReward);
-            RegisterHandler(13159, ReplyClaimDailyMission);
-            RegisterHandler(20647, ReplyClaimPlayerLevelReward);
-            RegisterHandler(60751, ReplyOpenGachaBox);
+            RegisterHandler(ClientServiceMsgType.ReplySetTutorialState, ReplySetTutorialState);
+            RegisterHandler(ClientServiceMsgType.ReplyGetTutorialState, ReplyGetTutorialState);
+            RegisterHandler(ClientServiceMsgType.ReplySetTutorialFlag, ReplySetTutorialFlag);
+            RegisterHandler(ClientServiceMsgType.ReplyGetTutorialFlag, ReplyGetTutorialFlag);
+            RegisterHandler(ClientServiceMsgType.ReplyClaimDailyReward, ReplyClaimDailyReward);
+            RegisterHandler(ClientServiceMsgType.ReplyClaimDailyMission, ReplyClaimDailyMission);
+            RegisterHandler(ClientServiceMsgType.ReplyClaimPlayerLevelReward, ReplyClaimPlayerLevelReward);
+            RegisterHandler(ClientServiceMsgType.ReplyOpenGachaBox, ReplyOpenGachaBox);
 
         #endregion
 
         #region C_ModifyPlayerEmpircle
 
-            RegisterHandler(9108, ReplyAddPlayerEmpircle);
+            RegisterHandler(ClientServiceMsgType.ReplyAddPlayerEmpircle, ReplyAddPlayerEmpircle);
 
         #endregion
 
         #region C_ModifyPlayerEquipment
 
-            RegisterHandler(31913, ReplayModifyPlayerEquipment);
+            RegisterHandler(ClientServiceMsgType.ReplayModifyPlayerEquipment, ReplayModifyPlayerEquipment);
 
         #endregion
 
         #region C_ModifyEquipment
 
-            RegisterHandler(56244, ReplyModifyEquipment);
+            RegisterHandler(ClientServiceMsgType.ReplyModifyEquipment, ReplyModifyEquipment);
 
         #endregion
 
         #region C_EquipmentUograde
 
-            RegisterHandler(2057, ReplyEquipmentUograde);
+            RegisterHandler(ClientServiceMsgType.ReplyEquipmentUograde, ReplyEquipmentUograde);
 
         #endregion
 
         #region C_ModifyMoney
 
-            RegisterHandler(28690, ReplyModifyMoney);
+            RegisterHandler(ClientServiceMsgType.ReplyModifyMoney, ReplyModifyMoney);
 
         #endregion
 
         #region C_FetchFreeGachaBox
 
-            RegisterHandler(21654, ReplyFetchFreeGachaBox);
+            RegisterHandler(ClientServiceMsgType.ReplyFetchFreeGachaBox, ReplyFetchFreeGachaBox);
 
         #endregion
 
         #region C_FetchDayBattleGachaBox
 
-            RegisterHandler(19926, ReplyFetchDayBattleGachaBox);
+            RegisterHandler(ClientServiceMsgType.ReplyFetchDayBattleGachaBox, ReplyFetchDayBattleGachaBox);
 
         #endregion
 
         #region C_WinBattle
 
-            RegisterHandler(33051, ReplyWinBattle);
+            RegisterHandler(ClientServiceMsgType.ReplyWinBattle, ReplyWinBattle);
 
         #endregion
 
         #region C_RefreshGachaBox
 
-            RegisterHandler(54121, ReplyRefreshGachaBox);
+            RegisterHandler(ClientServiceMsgType.ReplyRefreshGachaBox, ReplyRefreshGachaBox);
 
         #endregion
 
         #region C_DelBattleGachaBox
 
-            RegisterHandler(63076, ReplyDelBattleGachaBox);
+            RegisterHandler(ClientServiceMsgType.ReplyDelBattleGachaBox, ReplyDelBattleGachaBox);
 
         #endregion
 
         #region C_FetchLuckyPlate
 
-            RegisterHandler(35541, ReplyFetchLuckyPlate);
+            RegisterHandler(ClientServiceMsgType.ReplyFetchLuckyPlate, ReplyFetchLuckyPlate);
 
         #endregion
 
         #region C_ModifyLuckyPlate
 
-            RegisterHandler(38405, ReplyModifyLuckyPlate);
+            RegisterHandler(ClientServiceMsgType.ReplyModifyLuckyPlate, ReplyModifyLuckyPlate);
 
         #endregion
 
         #region C_ModifyDayReward
 
-            RegisterHandler(55858, ReplyModifyDayReward);
+            RegisterHandler(ClientServiceMsgType.ReplyModifyDayReward, ReplyModifyDayReward);
 
         #endregion
 
         #region S_ModifyFreeGold
 
-            RegisterHandler(16661, RelayModifyFreeGold);
+            RegisterHandler(ClientServiceMsgType.RelayModifyFreeGold, RelayModifyFreeGold);
 
         #endregion
 
         #region S_ModifyPlayerIconAndName
 
-            RegisterHandler(65274, RelayModifyPlayerIconAndName);
+            RegisterHandler(ClientServiceMsgType.RelayModifyPlayerIconAndName, RelayModifyPlayerIconAndName);
 
         #endregion
 
         #region S_PurchaseEquipment
 
-            RegisterHandler(7587, RelayPurchaseEquipment);
+            RegisterHandler(ClientServiceMsgType.RelayPurchaseEquipment, RelayPurchaseEquipment);
 
         #endregion
 
         #region S_SelectedCarSkin
 
-            RegisterHandler(7013, RelaySelectedCarSkin);
+            RegisterHandler(ClientServiceMsgType.RelaySelectedCarSkin, RelaySelectedCarSkin);
 
         #endregion
         }
@@ -1050,9 +1050,9 @@ namespace Gravity.ShootArrow
         /// This is a thin wrapper, so every registration goes through the handler table made in the
         /// constructor.
         /// </summary>
-        private void RegisterHandler(ushort msgType, NetworkMessageDelegate handler)
+        private void RegisterHandler(ClientServiceMsgType msgType, NetworkMessageDelegate handler)
         {
-            handlers.RegisterHandler(msgType, handler);
+            handlers.RegisterHandler((ushort)msgType, handler);
         }
 
         
