@@ -67,12 +67,12 @@ namespace Gravity.ShootArrow
             {
                 return false;
             }
-            ItemReferenceData left = obj as ItemReferenceData;
-            if (left == null)
+            ItemReferenceData other = obj as ItemReferenceData;
+            if (other == null)
             {
                 return false;
             }
-            return Equals(left);
+            return Equals(other);
         }
 
         /// <summary>
