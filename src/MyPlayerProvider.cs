@@ -269,7 +269,7 @@ public class MyPlayerProvider : BindableMonoBehaviour
 
     private void OnResurgence(OnResurgenceEvent e)
     {
-        if (!e.skinFloor)
+        if (!e.skipFloor)
         {
             tweener.Play();
             mode = Mode.Run;
@@ -303,7 +303,7 @@ public class MyPlayerProvider : BindableMonoBehaviour
             }
 
             var time = totalDistance / playerMover.averageMaxSpeed;
-            if (e.skinFloor)
+            if (e.skipFloor)
             {
                 transform.position = wps.FirstOrDefault();
                 // Needs at least two waypoints after the die floor, or indexing wps[1] throws.

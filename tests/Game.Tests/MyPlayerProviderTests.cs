@@ -133,7 +133,7 @@ public class MyPlayerProviderTests : IDisposable
         Drive.Run(1.5f);
         Assert.IsType<OnDieEvent>(Drive.Events.Last());
 
-        EventManager.Instance.TriggerEvent(new OnResurgenceEvent { skinFloor = true });
+        EventManager.Instance.TriggerEvent(new OnResurgenceEvent { skipFloor = true });
         Assert.Equal(MyPlayerProvider.Mode.Run, car.MyMode);
         Assert.Equal(new Vector3(0, 2 * GameScene.SlopeRise, 40 + GameScene.RiverLength + GameScene.PieceLength / 2), car.transform.position);
         Drive.Run(0.5f);
@@ -147,7 +147,7 @@ public class MyPlayerProviderTests : IDisposable
         Drive.Start();
         EventManager.Instance.TriggerEvent(new OnCrashEvent());
         Assert.Equal(MyPlayerProvider.Mode.Die, car.MyMode);
-        EventManager.Instance.TriggerEvent(new OnResurgenceEvent { skinFloor = true });
+        EventManager.Instance.TriggerEvent(new OnResurgenceEvent { skipFloor = true });
         Assert.Equal(MyPlayerProvider.Mode.Run, car.MyMode);
         Assert.Equal(25, car.transform.position.z, 3);
     }

@@ -16,11 +16,11 @@ namespace Gravity.GameEvent
     }
 
     /// <summary>
-    /// skinFloor false resumes the run where it stopped; true restarts it on the next tile.
+    /// skipFloor false resumes the run where it stopped; true restarts it on the next tile.
     /// </summary>
     public class OnResurgenceEvent
     {
-        public bool skinFloor;
+        public bool skipFloor;
     }
 
     public class OnDieEvent
