@@ -74,11 +74,11 @@ namespace Gravity.ShootArrow
 		/// The caller passes a roll in [0, TotalWeight). With sums of 3, 8 and 10, a roll of 3
 		/// lands on the second entry, and a roll of 10 or more returns null.
 		/// </summary>
-		public AdGachaboxEntry DrawNormalItem(int frequency)
+		public AdGachaboxEntry DrawNormalItem(int roll)
 		{
 			foreach(var item in entryList)
 			{
-				if(frequency < item.TotalWeight)
+				if(roll < item.TotalWeight)
 				{
 					return item;
 				}
@@ -127,11 +127,11 @@ namespace Gravity.ShootArrow
         /// Returns the first entry whose running sum is above the roll. Null means the roll was
         /// outside [0, TotalWeight), and an empty list always gives null.
         /// </summary>
-        public GachaboxEntry DrawNormalItem(int frequency)
+        public GachaboxEntry DrawNormalItem(int roll)
         {
             foreach (var item in entryList)
             {
-                if (frequency < item.TotalWeight)
+                if (roll < item.TotalWeight)
                 {
                     return item;
                 }
