@@ -24,7 +24,7 @@ public class MyPlayerMover : MonoBehaviour
     public float CurrentSpeedRate
     {
         // Speed as a 0..1 fraction of baseMaxSpeed, which must not be zero.
-        get { return Mathf.Clamp01(currentSpeed / (float)baseMaxSpeed); }
+        get { return Mathf.Clamp01(currentSpeed / baseMaxSpeed); }
     }
 
     void UpdateIsMaxSpeed()
